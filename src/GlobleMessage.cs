@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using Qualcomm .Vuforia;
 using System.Collections.Generic;
 using System.Xml ;
 /// <summary>

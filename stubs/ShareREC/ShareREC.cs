@@ -1,0 +1,40 @@
+// Stand-in for the ShareREC screen recorder (a device's recorder): it keeps each recording's start
+// and stop times and says what it does; it records no pictures.
+using System;
+using System.Collections;
+using UnityEngine;
+
+namespace com.mob
+{
+    public delegate void FinishedRecordEvent(Exception ex);
+
+    public class ShareREC
+    {
+        public static float StartedAt = -1f, StoppedAt = -1f;
+        public static bool IsRecording => StartedAt >= 0 && StoppedAt < StartedAt;
+
+        public static void startRecoring()
+        {
+            StartedAt = Time.time;
+            Debug.Log("ShareREC: recording started at " + StartedAt.ToString("F1") + "s");
+        }
+
+        public static void stopRecording(FinishedRecordEvent evt)
+        {
+            Exception ex = IsRecording ? null : new InvalidOperationException("not recording");
+            if (ex == null) StoppedAt = Time.time;
+            Debug.Log(ex == null ? "ShareREC: recording stopped, " + (StoppedAt - StartedAt).ToString("F1") + "s long" : "ShareREC: " + ex.Message);
+            evt?.Invoke(ex);
+        }
+
+        public static void playLastRecording()
+        {
+            Debug.Log(StoppedAt < 0 ? "ShareREC: no recording to play" : "ShareREC: playing the last recording, " + (StoppedAt - StartedAt).ToString("F1") + "s long");
+        }
+
+        public static void editLastingRecording(string text, Hashtable userData, Action<Exception> closeEvent)
+        {
+            Debug.Log(StoppedAt < 0 ? "ShareREC: no recording to edit" : "ShareREC: editing the last recording with the text \"" + text + "\"");
+        }
+    }
+}
