@@ -14,10 +14,12 @@ namespace Host
         {
             Engine.Scenes["First_List"] = FirstList;
             Engine.Scenes["ScanQR"] = () => Obj("PublicManage").AddComponent<ScanQRCtrl>();
+            Engine.Scenes["AR"] = AR;
             Engine.Scenes["EmptyScene"] = () => Obj("EmptyScene").AddComponent<EmptyScene>();
             Engine.ResourceTable["loading"] = Art("loading");
             Engine.ResourceTable["fstHelp"] = Engine.BuildAsset(() => FirstHelp("fstHelp"));
             Engine.ResourceTable["fstHelpKuan"] = Engine.BuildAsset(() => FirstHelp("fstHelpKuan"));
+            RegisterGallery();
         }
 
         // ---- building blocks

@@ -27,9 +27,31 @@ namespace Tests
             if (server) Server.Start();
             Directory.CreateDirectory(Data);
             before?.Invoke(this);
+            ResetStatics();
+            this.key = key;
+            Restart(scene);
+        }
+        readonly string key;
+
+        // A new Game on the same data folder (the app started again).
+        public void Restart(string scene = "First_List")
+        {
             Game = new Game(new Options { Scene = scene, Data = Data, Service = Server.ServiceUrl, Key = key });
             Log += Game.Take();
         }
+
+        // The game's static state that outlives a scene (and so a test in this process).
+        public static void ResetStatics()
+        {
+            AlbumCardsCtrl.isDownloading = AlbumCardsCtrl.isScanBackLoad = AlbumCardsCtrl.isNeedUpdate = false;
+            AlbumCardsCtrl.isNeedCheckUpdate = true;
+            GlobleMessage.UIEvent = ListViewHandle.canDrag = ListViewHandle.canClick = true;
+            ARGlobleManager.m_dic.Clear();
+        }
+
+        // Writes the device's PlayerPrefs so that the first-run help does not show.
+        public static void NoHelp(Session s) =>
+            File.WriteAllText(Path.Combine(s.Data, "PlayerPrefs.txt"), "fst_xiangce\t1\nfst_shibie\t1\n");
 
         public string Album => Path.Combine(Data, "MagicAlbum");
 

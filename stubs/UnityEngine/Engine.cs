@@ -449,13 +449,19 @@ namespace UnityEngine
         static IEnumerable<MonoBehaviour> Live() =>
             objects.ToList().Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.comps.OfType<MonoBehaviour>().ToList());
 
+        // The front-most camera's hit under the mouse, as Unity finds the OnMouse target.
+        static GameObject UnderMouse()
+        {
+            foreach (var cam in Camera.allCameras.OrderByDescending(c => c.depth))
+                if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out var hit, float.PositiveInfinity, cam.cullingMask & ~4))
+                    return hit.collider.gameObject;
+            return null;
+        }
         static void MouseMessages()
         {
-            var cam = Camera.main;
-            if (cam == null) return;
             if (Input.GetMouseButtonDown(0))
             {
-                mouseTarget = Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out var hit, float.PositiveInfinity, cam.cullingMask & ~4) ? hit.collider.gameObject : null;
+                mouseTarget = UnderMouse();
                 if (mouseTarget != null) mouseTarget.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
             }
             if (Input.GetMouseButtonUp(0) && mouseTarget != null)
@@ -464,8 +470,7 @@ namespace UnityEngine
                 mouseTarget = null;
                 if (target == null) return;
                 target.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
-                if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out var hit, float.PositiveInfinity, cam.cullingMask & ~4) && hit.collider.gameObject == target)
-                    target.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+                if (UnderMouse() == target) target.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
             }
         }
 

@@ -133,7 +133,7 @@ namespace UnityEngine
         internal string Show()
         {
             var parts = new List<string> { "material " + name };
-            if (mainTexture != null) parts.Add("texture " + mainTexture.name);
+            if (mainTexture != null) parts.Add("texture " + (mainTexture.name != "" ? mainTexture.name : "(" + mainTexture.width + "x" + mainTexture.height + ")"));
             if (properties.ContainsKey("_Color")) parts.Add("colour " + color);
             parts.AddRange(properties.Where(p => p.Value is float).Select(p => p.Key + " " + ((float)p.Value).ToString("F2")));
             return string.Join(" ", parts);

@@ -1,0 +1,156 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    // The Gallery (MyGallery, its buttons, the share panel), MyVideos and jiamiTest scenes.
+    public class GalleryTests
+    {
+        // A Gallery on a folder of n JPEGs p1..pn, pn the newest.
+        static Session Gallery(int n, out string dir)
+        {
+            string d = null;
+            var s = new Session("Gallery", server: false, before: x =>
+            {
+                d = Path.Combine(x.Data, "MagicAlbum", "MyPhotos");
+                Directory.CreateDirectory(d);
+                for (int i = 1; i <= n; i++)
+                {
+                    var f = Path.Combine(d, "p" + i + ".jpg");
+                    File.WriteAllBytes(f, new Texture2D(8, 8).EncodeToJPG());
+                    File.SetLastWriteTime(f, new DateTime(2026, 1, 1).AddMinutes(i));
+                }
+                MyGallery.PicsDir = d;
+                GlobleMessage.UIEvent = true;
+                ShareToMutilPlatform.allowShare = false;
+            });
+            dir = d;
+            s.Run("wait 0.5");
+            return s;
+        }
+        static string Pic(int i, string name) => "pic0" + i + ": material pic texture " + name + "\n";
+
+        [Fact]
+        public void BrowseShowsNewestFirstAndATapShowsAPictureLarge()
+        {
+            using var s = Gallery(3, out _);
+            var d = s.Dump();
+            Assert.Contains(Pic(0, "p3"), d);
+            Assert.Contains(Pic(1, "p2"), d);
+            Assert.Contains(Pic(2, "p1"), d);
+            Assert.DoesNotContain("pic03", d);
+            Assert.Contains("text01: text \"第 1/1 页\"", d);
+            var home = GameObject.Find("pic01").transform.position;
+            s.Run("tap pic01");
+            Assert.Equal(GameObject.Find("BigPicCamera").transform.position, GameObject.Find("pic01").transform.position);
+            s.Run("tap pic01");
+            Assert.Equal(home, GameObject.Find("pic01").transform.position);
+        }
+
+        [Fact]
+        public void EmptyFolderSaysThereAreNoPhotos()
+        {
+            using var s = Gallery(0, out _);
+            var d = s.Dump();
+            Assert.Contains("text01: text \"当前相册没有照片!\"", d);
+            Assert.DoesNotContain("pic00", d);
+        }
+
+        [Fact]
+        public void ASwipeTurnsThePage()
+        {
+            using var s = Gallery(10, out _);
+            Assert.Contains("text01: text \"第 1/2 页\"", s.Dump());
+            s.Run("swipe 1000 360 300 360", "wait 0.5");
+            var d = s.Dump();
+            Assert.Contains("text01: text \"第 2/2 页\"", d);
+            Assert.Contains(Pic(0, "p2"), d);
+            Assert.Contains(Pic(1, "p1"), d);
+            Assert.DoesNotContain("pic02", d);
+            s.Run("swipe 300 360 1000 360", "wait 0.5");
+            d = s.Dump();
+            Assert.Contains("text01: text \"第 1/2 页\"", d);
+            Assert.Contains(Pic(0, "p10"), d);
+        }
+
+        [Fact]
+        public void DeleteMarksPhotosAndDeletesTheMarkedOnes()
+        {
+            using var s = Gallery(3, out var dir);
+            s.Run("tap button_delete");
+            Assert.Contains("text01: text \"点击选中希望删除的照片", s.Dump());
+            s.Run("tap pic00", "tap pic01", "tap pic01");
+            var d = s.Dump();
+            Assert.Contains("pic00/mark: sprite mark_select", d);
+            Assert.DoesNotContain("pic01/mark", d);
+            s.Run("tap button_delete", "wait 0.5");
+            Assert.False(File.Exists(Path.Combine(dir, "p3.jpg")));
+            Assert.True(File.Exists(Path.Combine(dir, "p2.jpg")) && File.Exists(Path.Combine(dir, "p1.jpg")));
+            d = s.Dump();
+            Assert.Contains("text01: text \"第 1/1 页\"", d);
+            Assert.Contains(Pic(0, "p2"), d);
+            Assert.Contains(Pic(1, "p1"), d);
+            Assert.DoesNotContain("pic02", d);
+            Assert.DoesNotContain("/mark", d);
+        }
+
+        [Fact]
+        public void ShareOpensThePanelAndALogoSharesThePickedPhoto()
+        {
+            using var s = Gallery(3, out var dir);
+            s.Run("tap button_share");
+            Assert.Contains("text01: text \"选中希望分享的一张照片", s.Dump());
+            s.Run("tap pic01");
+            Assert.Contains("pic01/mark: sprite mark_select", s.Dump());
+            s.Run("tap button_share", "wait 1");
+            var panel = GameObject.Find("SharePanel/ShareUI").transform;
+            Assert.Equal(-3f, panel.localPosition.y, 2);
+            Assert.True(ShareToMutilPlatform.allowShare);
+            var o = s.Run("tap logo_qq", "wait 1");
+            Assert.Contains("Share: QQ, image path=" + Path.Combine(dir, "p2.jpg") + " title=AR魔法相册", o);
+            Assert.Equal(-9f, panel.localPosition.y, 2);
+            Assert.False(ShareToMutilPlatform.allowShare);
+            Assert.Contains("text01: text \"第 1/1 页\"", s.Dump());
+        }
+
+        [Fact]
+        public void BackGoesToAR()
+        {
+            using var s = Gallery(1, out _);
+            Assert.Contains("LoadLevel: AR", s.Run("tap button_back"));
+        }
+
+        [Fact]
+        public void GalleryShowsTheFpsLabel()
+        {
+            using var s = Gallery(1, out _);
+            Assert.Contains("GUI: Label FPS ", s.Dump());
+        }
+
+        [Fact]
+        public void MyVideosEditsTheLastRecording()
+        {
+            using var s = new Session("MyVideos", server: false);
+            Assert.Matches("ShareREC: (no recording to edit|editing the last recording)", s.Log);
+        }
+
+        [Fact]
+        public void JiamiTestEncryptsAndDecryptsWithTheTypedKey()
+        {
+            using var s = new Session("jiamiTest", server: false);
+            string Label() { foreach (var l in s.Dump().Split('\n')) if (l.StartsWith("GUI: Label ") && l != "GUI: Label Key") return l; return null; }
+            var before = Label();
+            Assert.NotNull(before);
+            s.Run("type abcdefgh");
+            Assert.Contains("GUI: TextField abcdefgh", s.Dump());
+            int h = Screen.height;
+            Assert.Contains("EncryptDES", s.Run($"press 50 {h - 475}", $"release 50 {h - 475}"));
+            var enc = Label();
+            Assert.NotEqual(before, enc);
+            Assert.Contains("DecryptDES", s.Run($"press 50 {h - 525}", $"release 50 {h - 525}"));
+            Assert.Equal(before, Label());
+        }
+    }
+}
