@@ -17,6 +17,8 @@ namespace Host
             Engine.Scenes["AR"] = AR;
             Engine.Scenes["EmptyScene"] = () => Obj("EmptyScene").AddComponent<EmptyScene>();
             Engine.ResourceTable["loading"] = Art("loading");
+            Engine.ResourceTable["audio/camera"] = new AudioClip("camera", 0.5f);
+            Engine.ResourceTable["recordVideoTime"] = Engine.BuildAsset(RecordTimePrefab);
             Engine.ResourceTable["fstHelp"] = Engine.BuildAsset(() => FirstHelp("fstHelp"));
             Engine.ResourceTable["fstHelpKuan"] = Engine.BuildAsset(() => FirstHelp("fstHelpKuan"));
             RegisterGallery();
@@ -89,6 +91,7 @@ namespace Host
         static void FirstList()
         {
             var cam = Cam("Main Camera", true, 5, -1, 0, "MainCamera");
+            cam.gameObject.AddComponent<CameDisCtrl>();
             var manage = Obj("PublicManage");
             manage.AddComponent<DeviceInfo>();
             manage.AddComponent<AlbumCardsCtrl>();
@@ -212,8 +215,11 @@ namespace Host
             var ctrl = help.AddComponent<firstTimeCtrl>();
             Obj("list", help);
             Obj("card", help);
-            Picture(Obj("Circle", help), "shou");
+            var circle = Obj("Circle", help);
+            Picture(circle, "circle");
+            Picture(Obj("shou", circle, 0.5f, -0.5f), "shou").gameObject.AddComponent<shouAnim>();
             ctrl.txtTM = Text(Obj("tip", help, 0, 0, 7));
+            ctrl.txtTM.gameObject.AddComponent<anim>();
             var points = new List<Transform>();
             for (int i = 0; i < 13; i++) points.Add(Obj("point" + i, help, -6 + i, -2).transform);
             ctrl.keyPoints = points.ToArray();

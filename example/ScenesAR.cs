@@ -7,6 +7,8 @@ namespace Host
 {
     public static partial class Scenes
     {
+        public const float UIX = 100;
+
         static void AR()
         {
             var arCamera = Obj("ARCamera", null, 0, 0, -10);
@@ -25,14 +27,15 @@ namespace Host
             Obj("CloudRecognition");
             Obj("ConstantTarget");
 
-            var ui = Cam("UICam", true, 5, 1 << UILayer | 1 << TouchLayer, 1);
-            ui.transform.position = new Vector3(0, 0, -10);
+            // The UI stands apart from the tracked world, at x = 100, where its camera looks.
+            var uiRoot = Obj("UI", null, UIX, 0, 0, true, UILayer);
+            var ui = Cam("UICam", true, 5, 1 << UILayer | 1 << TouchLayer, 1, "Untagged", uiRoot);
             var manage = Obj("PublicManage");
             manage.AddComponent<DeviceInfo>();
             manage.AddComponent<isFstCheck>();
             Obj("UIEventControl").AddComponent<UIEventControl>().camera = ui;
 
-            var choice = Obj("button_choiceScene", null, -7, 4, 0, true, UILayer);
+            var choice = Obj("button_choiceScene", uiRoot, -7, 4, 0, true, UILayer);
             var chooser = choice.AddComponent<Btn_ChoiceScene>();
             var badge = Obj("count", choice, 0.5f, 0.5f, -0.1f, true, UILayer);
             Picture(badge, "count_bg");
@@ -42,9 +45,9 @@ namespace Host
             chooser.arrow = Obj("arrow", choice, 0.8f, 0, -0.1f, true, UILayer);
             Picture(chooser.arrow, "arrow");
             chooser.list = Obj("list_bg", choice, 7, -3, 0, true, UILayer);
-            chooser.txt_facetoMark = Obj("txt_facetoMark", null, 0, -4, 0, true, UILayer);
+            chooser.txt_facetoMark = Obj("txt_facetoMark", uiRoot, 0, -4, 0, true, UILayer);
             Text(chooser.txt_facetoMark, "请将镜头对准识别图");
-            chooser.txt_choiceScenes = Obj("txt_choiceScenes", null, 0, -4, 0, true, UILayer);
+            chooser.txt_choiceScenes = Obj("txt_choiceScenes", uiRoot, 0, -4, 0, true, UILayer);
             Text(chooser.txt_choiceScenes, "左右滑动选择场景");
             chooser.posOnWide = new Vector3(-7, 4, 0);
             chooser.posOnNarrow = new Vector3(-4, 4, 0);
@@ -56,15 +59,60 @@ namespace Host
             lv.commodityListCellPrefab = Engine.BuildAsset(SceneCellPrefab);
             listView.AddComponent<TouchObject>();
 
-            var back = Obj("button_back_list", null, 7.5f, 4, 0, true, UILayer);
+            var back = Obj("button_back_list", uiRoot, 7.5f, 4, 0, true, UILayer);
             Text(back, "返回");
             Box(back, 1.5f, 1);
             var toList = back.AddComponent<Btn_Tolist>();
-            toList.posOnWide = new Vector3(7.5f, 4, 0);
-            toList.posOnNarrow = new Vector3(4.5f, 4, 0);
+            toList.posOnWide = new Vector3(UIX + 7.5f, 4, 0);
+            toList.posOnNarrow = new Vector3(UIX + 4.5f, 4, 0);
 
             var stats = Obj("StatsInfo").AddComponent<StatsInfo>();
             stats.txtPosition = new Vector2(0.01f, 0.01f);
+            Toolbar(ui, uiRoot, choice, back, chooser);
+        }
+
+        // The toolbar (UI_Click_Ctrl): tools shown or hidden by btn_On_Off (UIGroups.group1), the
+        // rest of the UI hidden while recording (group2), the water mark, marks and messages.
+        static void Toolbar(Camera ui, GameObject uiRoot, GameObject choice, GameObject back, Btn_ChoiceScene chooser)
+        {
+            var root = Obj("UIRoot", uiRoot, 0, 0, 0, true, UILayer);
+            var ctrl = root.AddComponent<UI_Click_Ctrl>();
+            ctrl.UICam = ui;
+            ctrl.yincangTf = root.transform;
+            ctrl.btn_choiceScene = choice;
+            ctrl.button_tolist = back;
+            ctrl.btn_On_Off = Button("btn_On_Off", root, 7.5f, -4, -0.1f, 1, 1, true, UILayer);
+            ctrl.button_more = Button("button_more", root, 7.5f, 2.5f, -0.1f, 1, 1, true, UILayer);
+            var tools = ctrl.toolButtonsGo = Obj("tools", root, 0, 0, 0, false, UILayer);
+            var toolsPos = tools.AddComponent<toolsPosCtrl>();
+            toolsPos.posOnWide = new Vector3(UIX, 0, 0);
+            toolsPos.posOnNarrow = new Vector3(UIX - 3, 0, 0);
+            ctrl.btn_switchCam = Button("btn_switchCam", tools, 7.5f, -2.8f, -0.1f, 1, 1, true, UILayer);
+            ctrl.btn_takePhoto = Button("btn_takePhoto", tools, 7.5f, -1.6f, -0.1f, 1, 1, true, UILayer);
+            ctrl.btn_recordVideo = Button("btn_recordVideo", tools, 7.5f, -0.4f, -0.1f, 1, 1, true, UILayer);
+            ctrl.btn_toGallery = Button("btn_toGallery", tools, 7.5f, 0.8f, -0.1f, 1, 1, true, UILayer);
+            ctrl.btn_stopRecord = Button("btn_stopRecord", uiRoot, 7.5f, -4, -0.2f, 1, 1, false, UILayer);
+            ctrl.waterMark = new Texture2D(1, 1) { name = "waterMark" };
+            ctrl.videoMark = Obj("videoMark", uiRoot, 0, 0, -0.5f, false, UILayer);
+            Picture(ctrl.videoMark, "videoMark");
+            ctrl.facetoMark = Obj("facetoMark", uiRoot, 0, 0, 0, true, UILayer);
+            chooser.txt_facetoMark.transform.SetParent(ctrl.facetoMark.transform, false);
+            chooser.txt_choiceScenes.transform.SetParent(ctrl.facetoMark.transform, false);
+            ctrl.msgWindow = MessageWindow(UILayer, -3);
+            ctrl.msgWindow.transform.SetParent(uiRoot.transform, false);
+            var groups = root.AddComponent<UIGroups>();
+            groups.group1Objects = new[] { tools };
+            groups.group2Objects = new[] { ctrl.btn_On_Off, ctrl.button_more, back, choice };
+        }
+
+        // The recording counter (Resources "recordVideoTime"): a flashing light and the time.
+        static GameObject RecordTimePrefab()
+        {
+            var g = Obj("recordVideoTime", null, 0, 0, 0, true, UILayer);
+            g.AddComponent<RecordVideoMark>();
+            Picture(Obj("light", g, -1, 0, 0, true, UILayer), "light");
+            Text(Obj("time", g, 0, 0, 0, true, UILayer), "00:00");
+            return g;
         }
 
         // A scene cell of the chooser's list (ListViewHandle.commodityListCellPrefab).

@@ -47,7 +47,7 @@ namespace Tests
         public void RefusesCodesItCannotRegister()
         {
             string Scan(Session s, string code) { s.Run("tap button_add", "scan " + code, "wait 0.3"); return s.Dump(); }
-            using (var s = Registered(x => File.WriteAllText(Path.Combine(x.ServerData, "bindings.txt"), "0000000100000002\ta\n0000000100000002\tb\n")))
+            using (var s = Registered())
             {
                 Assert.Contains("相册列表中已存在该相册", Scan(s, Code));
                 Assert.Contains("注册二维码错误", Scan(s, "1234"));
