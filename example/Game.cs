@@ -132,7 +132,7 @@ namespace Host
 
         // An active object with an enabled collider, by name or by the end of its path.
         public static Collider FindCollider(string name) =>
-            Engine.SceneObjects().Where(g => g.activeInHierarchy && (g.name == name || Engine.PathOf(g).EndsWith("/" + name)))
+            Engine.SceneObjects().Where(g => g.activeInHierarchy && ("/" + Engine.PathOf(g)).EndsWith("/" + name))
                 .Select(g => g.GetComponent<Collider>()).FirstOrDefault(c => c != null && c.enabled);
 
         // Where the collider's centre shows on the screen, through the front-most camera that sees its layer.

@@ -17,6 +17,26 @@ namespace Host
             cam.tag = "MainCamera";
             cam.cullingMask = ~(1 << UILayer);
             Obj("DataSetLoader").AddComponent<DataSetLoadBehaviour>();
+            var mask = Obj("MaskOut", arCamera, 0, 0, 50);
+            mask.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material { name = "background" }, new Material { name = "border" } };
+            mask.AddComponent<MaskOutBehaviour>().maskMaterial = new Material { name = "DepthMask" };
+            // A target placed in the scene, off stage: its mesh is turned off at run time and a
+            // wireframe shows while it is tracked.
+            var wire = Obj("WireframeTarget", null, 0, -50, 0);
+            wire.AddComponent<ImageTargetBehaviour>();
+            wire.AddComponent<WireframeTrackableEventHandler>();
+            var mesh = Obj("mesh", wire);
+            mesh.AddComponent<MeshFilter>();
+            mesh.AddComponent<MeshRenderer>().sharedMaterial = new Material { name = "target" };
+            mesh.AddComponent<TurnOffBehaviour>();
+            var frame = Obj("wireframe", wire);
+            frame.AddComponent<MeshRenderer>().sharedMaterial = new Material { name = "lines" };
+            frame.AddComponent<WireframeBehaviour>();
+            Box(frame, 1, 1);
+            var word = Obj("Word", wire);
+            word.AddComponent<MeshRenderer>().sharedMaterial = new Material { name = "word" };
+            Text(Obj("Text", word), "word");
+            word.AddComponent<TurnOffWordBehaviour>();
 
             var manager = Obj(ARGlobleManager.MainManager);
             var globle = manager.AddComponent<ARGlobleManager>();
@@ -53,7 +73,8 @@ namespace Host
             chooser.posOnNarrow = new Vector3(-4, 4, 0);
 
             var listView = Obj("ListViewHandle", chooser.list, 0, 0, 1, true, TouchLayer);
-            Box(listView, 40, 3);
+            listView.transform.localScale = new Vector3(0.35f, 0.35f, 1);
+            Box(listView, 44, 8);
             Obj("list", listView, -20, 0, -1, true, TouchLayer);
             var lv = listView.AddComponent<ListViewHandle>();
             lv.commodityListCellPrefab = Engine.BuildAsset(SceneCellPrefab);

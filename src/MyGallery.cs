@@ -407,6 +407,7 @@ public class MyGallery : MonoBehaviour
         if (System.IO.Directory.Exists(picPath))
         {
             string[] dirt = System.IO.Directory.GetFiles(picPath, "*.jpg");
+            System.Array.Sort(dirt, System.StringComparer.Ordinal);
             for (int i = 0; i < dirt.Length; i++)
             {
                 list_paths.Add(dirt[i]);

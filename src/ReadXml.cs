@@ -94,6 +94,11 @@ public class ReadXml
     			ret=false;
 			}
     	}
+    	else
+    	{
+    		// An empty reply (no connection) leaves nothing to read, not the last reply.
+    		xmlDoc.RemoveAll();
+    	}
     	//xml文件加载成功
 		return ret;
 	}

@@ -15,9 +15,11 @@ namespace Tests
             var s = new Session(before: x =>
             {
                 Session.NoHelp(x);
-                if (models)
-                    foreach (var n in new[] { "14007", "15038" })
-                        File.WriteAllText(Path.Combine(x.ServerData, "storage/commodityFiles", n, n + ".nv"), "model");
+                foreach (var n in new[] { "14007", "15038" })
+                {
+                    var f = Path.Combine(x.ServerData, "storage/commodityFiles", n, n + ".nv");
+                    if (models) File.WriteAllBytes(f, new byte[300000]); else File.Delete(f);
+                }
                 before?.Invoke(x);
             });
             s.Run("wait 0.5", "scan " + Code, "wait 0.5");
@@ -28,7 +30,7 @@ namespace Tests
         [Fact]
         public void DetailsShowTheScenesAndGoBack()
         {
-            using var s = Card(false);
+            using var s = Card();
             s.Run("tap " + C + "NormalCard/button_face", "wait 0.5");
             var d = s.Dump();
             Assert.Contains("AlbumCard0/DetailCard/sceneCount: text \"包含 2 个场景:", d);
@@ -72,7 +74,7 @@ namespace Tests
         {
             using var s = Card();
             s.Run("tap " + C + "NormalCard/button_start");
-            for (int i = 0; i < 20 && !s.Dump().Contains("text: text \"取消下载\""); i++) s.Run("wait 0.2");
+            for (int i = 0; i < 40 && !s.Dump().Contains("text: text \"取消下载"); i++) s.Run("wait 0.05");
             Assert.Contains("Download: cancelled", s.Run("tap " + C + "NormalCard/button_start", "wait 0.5"));
             Assert.Contains(N + "button_start/text: text \"下载\"", s.Dump());
         }

@@ -31,18 +31,17 @@ namespace Tests
             s.Run("wait 0.5");
             return s;
         }
-        static string Pic(int i, string name) => "pic0" + i + ": material pic texture " + name + "\n";
         // The photo on plane i (null when the plane is hidden).
         static string Tex(string dump, int i) =>
             System.Text.RegularExpressions.Regex.Match(dump, "pic0" + i + ": material pic texture (\\w+)\n") is { Success: true } m ? m.Groups[1].Value : null;
         static string Set(string dump, int n) => string.Join(",", System.Linq.Enumerable.Range(0, n).Select(i => Tex(dump, i)).OrderBy(x => x));
 
-        [Fact(Skip = "src/MyGallery.cs GetFilesPaths: Directory.GetFiles order is the file system's, not sorted (reported)")]
+        [Fact]
         public void PhotosShowNewestFirst()
         {
             using var s = Gallery(3, out _);
             var d = s.Dump();
-            Assert.Contains(Pic(0, "p3") + Pic(1, "p2") + Pic(2, "p1"), d);
+            Assert.Equal(new[] { "p3", "p2", "p1" }, new[] { Tex(d, 0), Tex(d, 1), Tex(d, 2) });
         }
 
         [Fact]

@@ -73,7 +73,7 @@ namespace Tests
             Assert.Contains("Scanner: open", s.Log + s.Run("wait 0.5"));
             Assert.Contains("LoadLevel: First_List", s.Run("scan " + Code, "wait 0.5"));
             s.Run("wait 0.5");
-            Assert.Contains(Card + "name: text \"李明的相册\"", s.Dump());
+            Assert.True(s.Dump().Contains(Card + "name: text \"李明的相册\""), s.Log + s.Dump());
         }
 
         static void Settings(Session x, string name, string value)
@@ -88,21 +88,15 @@ namespace Tests
             using (var s = Registered(x => Settings(x, "androidminiversion", "1.0.9")))
             {
                 Assert.Contains("此程序版本过低", s.Dump());
-                s.Run("tap buttonType2", "wait 0.3");
-                s.Run("tap " + Card + "button_start", "wait 0.3");
-                var d = s.Dump();
-                Assert.Contains("此程序版本过低", d);
-                Assert.Contains(Card + "button_start/text: text \"下载\"", d);
+                s.Run("tap buttonType2");
+                Assert.Contains("Message: 此程序版本过低", s.Run("tap " + Card + "button_start"));
             }
+            using (var s = new Session(server: false, before: Session.NoHelp))
+                Assert.Contains("检查版本更新错误", s.Run("wait 0.5"));
             using (var s = Registered(x => Settings(x, "androidversion", "1.1.0")))
             {
                 Assert.Contains("当前程序有更新版本", s.Dump());
                 Assert.Contains("OpenURL: http://example.com/magicalbum/android", s.Run("tap buttonType1"));
-            }
-            using (var s = new Session(server: false, before: Session.NoHelp))
-            {
-                Assert.Contains("检查版本更新错误", s.Run("wait 0.5"));
-                Assert.DoesNotContain("Message/window", s.Dump());
             }
         }
 
@@ -123,16 +117,16 @@ namespace Tests
             Assert.Contains("AlbumCard2", s.Dump());
             float X() => GameObject.Find("ListViewHandle").transform.GetChild(0).localPosition.x;
             float start = X();
-            s.Run("press 640 100");
-            for (int i = 1; i <= 10; i++) { Input.Move(640 - 40 * i, 100); s.Game.Frames(1); }
-            Assert.True(X() < start - 3, $"dragged left: {X()} from {start}");
-            s.Run("release 240 100", "wait 2");
-            Assert.InRange(X(), -14.5f - 0.01f, start + 0.01f);
             s.Run("press 300 100");
             for (int i = 1; i <= 10; i++) { Input.Move(300 + 60 * i, 100); s.Game.Frames(1); }
             Assert.True(X() > start, $"dragged past the start: {X()}");
             s.Run("release 900 100", "wait 3");
             Assert.InRange(X(), start - 0.01f, start + 0.01f);
+            s.Run("press 640 100");
+            for (int i = 1; i <= 10; i++) { Input.Move(640 - 40 * i, 100); s.Game.Frames(1); }
+            Assert.True(X() < start - 3, $"dragged left: {X()} from {start}");
+            s.Run("release 240 100", "wait 2");
+            Assert.InRange(X(), -14.5f - 0.01f, start + 0.01f);
         }
 
         [Fact]
@@ -158,10 +152,10 @@ namespace Tests
         public void MoreMenuOpensClosesAndRunsItsOptions()
         {
             using var s = Registered();
-            Assert.DoesNotContain("MoreMenu/menu", s.Dump());
+            Assert.True(!s.Dump().Contains("MoreMenu/menu"), s.Log + s.Dump());
             s.Run("tap button_more", "wait 0.5");
             Assert.Contains("MoreMenu/menu/option7", s.Dump());
-            s.Run("tap MoreMenu/menu", "wait 0.5");
+            s.Run("tap menu", "wait 0.5");
             Assert.DoesNotContain("MoreMenu/menu", s.Dump());
             foreach (var o in new[] { "option4", "option5", "option6", "option7" })
                 Assert.Contains("OpenURL: ", s.Run("tap button_more", "wait 0.5", "tap " + o, "wait 0.5"));

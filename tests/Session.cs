@@ -47,6 +47,10 @@ namespace Tests
             AlbumCardsCtrl.isNeedCheckUpdate = true;
             GlobleMessage.UIEvent = ListViewHandle.canDrag = ListViewHandle.canClick = true;
             ARGlobleManager.m_dic.Clear();
+            ARGlobleManager.Index = 0;
+            Btn_ChoiceScene.isShowContent = false;
+            GlobleMessage.Orders.Clear();
+            GlobleMessage.Shares.Clear();
         }
 
         // Writes the device's PlayerPrefs so that the first-run help does not show.

@@ -140,7 +140,7 @@ namespace UnityEngine
         }
         public static void Report(Exception e)
         {
-            var frame = e.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
+            var frame = e.StackTrace == null ? null : string.Join(" ", e.StackTrace.Split('\n').Take(4).Select(l => l.Trim()));
             Log("Exception: " + e.GetType().Name + ": " + e.Message + (frame == null ? "" : " " + frame));
         }
 
