@@ -11,9 +11,9 @@ namespace Tests
         public const string NoHelp = "fst_xiangce\t1\nfst_shibie\t1\n";
 
         // Registers, downloads and opens the sample album: the AR scene with its mark 1001.
-        public static Session OpenAlbum(string prefs = NoHelp)
+        public static Session OpenAlbum(string prefs = NoHelp, System.Action<Session> before = null)
         {
-            var s = new Session(before: x => File.WriteAllText(Path.Combine(x.Data, "PlayerPrefs.txt"), prefs));
+            var s = new Session(before: x => { File.WriteAllText(Path.Combine(x.Data, "PlayerPrefs.txt"), prefs); before?.Invoke(x); });
             // In the app ARGlobleManager first initializes after the list has set its paths.
             s.Run("wait 0.5");
             ARGlobleManager.PathURL = GlobleMessage.commoditysDataPath;
@@ -81,6 +81,31 @@ namespace Tests
             Assert.Contains("返回相册列表。", s.Dump());
             s.Run("wait 0.4", "press 10 10", "release 10 10", "wait 0.1");
             Assert.Null(GameObject.Find("guideObj"));
+        }
+
+        [Fact]
+        public void MissingBundleLocalProductAndForeignMark()
+        {
+            string dataSet = "proFiles/0000000100000001/101.xml";
+            using var s = OpenAlbum(before: x =>
+            {
+                string f = Path.Combine(x.ServerData, "storage", dataSet);
+                File.WriteAllText(f, File.ReadAllText(f).Replace("</Tracking>", "<ImageTarget name=\"2002\" size=\"50 50\" /></Tracking>"));
+            });
+            File.Delete(Path.Combine(s.Album, "commodityFiles/14007/14007.nv"));
+            Assert.Contains("Exception: FileNotFoundException", s.Run("see 1001", "wait 0.2"));
+            Assert.Equal(0, GameObject.Find("1001").transform.childCount);
+
+            var local = new GameObject("14007");
+            local.transform.parent = GameObject.Find("Locality").transform;
+            s.Run("lose", "see 1001", "wait 0.2");
+            Assert.Equal(GameObject.Find("1001").transform, local.transform.parent);
+            Assert.NotNull(local.GetComponent("T14007H"));
+
+            Assert.Contains("no target 9999", s.Run("see 9999"));
+            s.Run("see 2002", "wait 0.2");
+            Assert.Equal(0, GameObject.Find("2002").transform.childCount);
+            Assert.Contains("txt_facetoMark", s.Dump());
         }
 
         [Fact]
