@@ -17,6 +17,7 @@ namespace UnityEngine
         public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
         {
             hit = default;
+            if (!on || go == null || !go.activeInHierarchy) return false;
             var w2l = transform.worldToLocalMatrix;
             Vector3 o = w2l.MultiplyPoint(ray.origin), d = w2l.MultiplyVector(ray.direction);
             Vector3 min = BoxCenter - BoxSize * 0.5f, max = BoxCenter + BoxSize * 0.5f;
@@ -70,7 +71,7 @@ namespace UnityEngine
             {
                 if (!g.activeInHierarchy || ((1 << g.layer) & layerMask) == 0) continue;
                 foreach (var c in g.comps.OfType<Collider>())
-                    if (c.enabled && !c.destroyed && c.Raycast(ray, out var h, distance)) hits.Add(h);
+                    if (!c.destroyed && c.Raycast(ray, out var h, distance)) hits.Add(h);
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }
