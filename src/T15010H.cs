@@ -98,7 +98,7 @@ public class T15010H:MonoBehaviour,ISignPersonality
 
       
 
-        if (TextureCount > 0)
+        if (fade != null)
         {
             fade.Free();
         }
@@ -131,7 +131,7 @@ public class T15010H:MonoBehaviour,ISignPersonality
     {
         if (Input.GetMouseButton(0))
         {
-            if (TextureCount > 0)
+            if (fade != null)
             {
                 fade.ToFade();
             }

@@ -35,6 +35,11 @@ public class TH : MonoBehaviour,ISignPersonality
         this.productName = productName;
         Init();
        
+        anims = gameObject.GetComponentsInChildren<Animation>();
+        foreach (Animation a in anims)
+        {
+            a.Play();
+        }
         CirculationSource = gameObject.GetComponents<AudioSource>();
         for (int j = 0; j < CirculationSource.Length; j++)
         {

@@ -4,6 +4,7 @@ public class TVMD : MonoBehaviour, ISignPersonality {
 	private bool isTweenIng;
 	private int MoviePlanCount;//视频面个数
 	private int MovieCount;//视频个数
+	private int planeIndex;//当前视频面
 	private int TextureCount;
 	private string productName;
 	private AudioSource CirculationSource;//通用音效
@@ -21,6 +22,7 @@ public class TVMD : MonoBehaviour, ISignPersonality {
 		video = new VideoPlaybackBehaviour[MoviePlanCount];
 		TextureCount = GameObject.Find ("individuation").transform.childCount;
 		movieName = new string[TextureCount];
+		MovieCount = TextureCount;
 		for (int i = 0; i < TextureCount; i++) {
 			movieName[i] = productName + "_" + i + ".mp4";		
 		}
@@ -101,16 +103,16 @@ public class TVMD : MonoBehaviour, ISignPersonality {
 	
 	void Update() {
 		if (UnityEngine.Input.GetMouseButtonDown (0)) {
-			MoviePlanCount++;
+			planeIndex++;
 			movieIndex++;
 			if(movieIndex > MovieCount - 1) {
 				movieIndex = 0;
 			}
-			if(MoviePlanCount > MoviePlanCount - 1) {
-				MoviePlanCount = 0;
+			if(planeIndex > MoviePlanCount - 1) {
+				planeIndex = 0;
 			}
 			if (FileManage.FileExists(ARGlobleManager.TexturePath + orderlistid + "/" + movieName[movieIndex])) {
-				video[MoviePlanCount].ReloadPlay(ARGlobleManager.TexturePath + orderlistid + "/" + movieName[movieIndex], false);
+				video[planeIndex].ReloadPlay(ARGlobleManager.TexturePath + orderlistid + "/" + movieName[movieIndex], false);
 			}
 			fade.ToFade();
 		}

@@ -278,6 +278,8 @@ namespace UnityEngine
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == parentT) return;
+            // Unity refuses a parent inside the object's own tree (it would make a loop).
+            if (p != null && p.IsChildOf(this)) { Debug.LogError("Cannot set the parent of " + name + " to " + p.name + ", its own child"); return; }
             Vector3 wp = position, sc = lossyScale;
             Quaternion wr = rotation;
             bool was = go.activeInHierarchy;
