@@ -44,7 +44,6 @@ namespace UnityEngine
             }
         }
         public AssetBundle assetBundle => error == null ? AssetBundle.CreateFromMemoryImmediate(bytes) : null;
-        public AudioClip audioClip => new AudioClip(Path.GetFileNameWithoutExtension(url), 1f);
         public void Dispose() { }
     }
 
@@ -90,7 +89,6 @@ namespace UnityEngine
             });
             return bundle;
         }
-        public static AssetBundleCreateRequest CreateFromMemory(byte[] data) => new AssetBundleCreateRequest { assetBundle = CreateFromMemoryImmediate(data) };
 
         static void AddParsed(GameObject g, string spec, AssetBundle bundle)
         {
@@ -167,7 +165,6 @@ namespace UnityEngine
 
         public Object Load(string name) => named.TryGetValue(name, out var o) ? o : null;
         public Object Load(string name, Type type) => Load(name);
-        public Object[] LoadAll() => named.Values.ToArray();
         public bool Contains(string name) => named.ContainsKey(name);
         public void Unload(bool unloadAllLoadedObjects)
         {
@@ -179,7 +176,6 @@ namespace UnityEngine
     public static class AndroidJNI
     {
         public static void DeleteLocalRef(IntPtr p) { }
-        public static int AttachCurrentThread() => 0;
     }
 
     // Hands each call to a public member of the stand-in class that has the Java class's name.
@@ -219,7 +215,6 @@ namespace UnityEngine
             var p = type.GetProperty(field, flags) ?? throw new Exception("java.lang.NoSuchFieldError: " + field);
             return p.GetValue(instance);
         }
-        public T Get<T>(string field) => (T)Wrap(Member(field, false), typeof(T));
         public T GetStatic<T>(string field) => (T)Wrap(Member(field, true), typeof(T));
         public void Dispose() { }
     }

@@ -7,21 +7,17 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 4, HideAndDontSave = 13 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
     public enum Space { World, Self }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
     [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string s) { } }
-    [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
 
     public class Object
     {
         internal bool destroyed;
         string objName = "";
-        public HideFlags hideFlags;
         public virtual string name { get => objName; set => objName = value; }
 
         static bool IsNull(Object o) => o is null || o.destroyed;
@@ -30,14 +26,11 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object o) => o is Object u ? this == u : o == null && destroyed;
         public override int GetHashCode() => base.GetHashCode();
-        public int GetInstanceID() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().Name + ")";
 
         public static void Destroy(Object o) => Engine.Destroy(o, 0f);
         public static void Destroy(Object o, float t) => Engine.Destroy(o, t);
         public static void DestroyImmediate(Object o) => Engine.DestroyNow(o);
-        public static void DestroyObject(Object o) => Engine.Destroy(o, 0f);
-        public static void DontDestroyOnLoad(Object o) { if (o is GameObject g) g.keepOnLoad = true; else if (o is Component c) c.gameObject.keepOnLoad = true; }
         public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null);
@@ -160,19 +153,8 @@ namespace UnityEngine
         public static GameObject Find(string name) => Engine.Find(name);
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Engine.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            var g = new GameObject(type.ToString());
-            g.AddComponent<MeshFilter>();
-            g.AddComponent<MeshRenderer>();
-            g.AddComponent<BoxCollider>();
-            return g;
-        }
     }
 
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public class Component : Object
     {
@@ -226,13 +208,11 @@ namespace UnityEngine
                 Engine.EnabledChanged(this);
             }
         }
-        public bool isActiveAndEnabled => isEnabled && go != null && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
     {
         [NonSerialized] internal bool started;
-        public bool useGUILayout = true;
 
         public static void print(object message) => Debug.Log(message);
 
@@ -244,17 +224,14 @@ namespace UnityEngine
             if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
             return StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
         public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, methodName);
         public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, routine);
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
 
         public void Invoke(string methodName, float time) => Engine.StartInvoke(this, methodName, time, -1f);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.StartInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.StopCoroutines(this, "Invoke:");
         public void CancelInvoke(string methodName) => Engine.StopCoroutines(this, "Invoke:" + methodName);
-        public bool IsInvoking(string methodName) => Engine.HasCoroutine(this, "Invoke:" + methodName);
     }
 
     public class Transform : Component, IEnumerable
@@ -320,7 +297,6 @@ namespace UnityEngine
         public Transform GetChild(int i) => children[i];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
         public bool IsChildOf(Transform p) => this == p || (parentT != null && parentT.IsChildOf(p));
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.parent = null; }
 
         public Transform Find(string path)
         {
@@ -335,9 +311,7 @@ namespace UnityEngine
         public Transform FindChild(string name) => Find(name);
 
         public Vector3 TransformPoint(Vector3 p) => localToWorldMatrix.MultiplyPoint(p);
-        public Vector3 InverseTransformPoint(Vector3 p) => worldToLocalMatrix.MultiplyPoint(p);
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public void Translate(Vector3 v) => Translate(v, Space.Self);
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
@@ -351,12 +325,6 @@ namespace UnityEngine
         {
             if (space == Space.Self) lr = lr * q;
             else rotation = q * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            var q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
         }
         public void LookAt(Transform target) => LookAt(target.position);
         public void LookAt(Vector3 target)

@@ -10,8 +10,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
     public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
     public enum QueueMode { CompleteOthers, PlayNow }
     public enum PlayMode { StopSameLayer, StopAll }
@@ -20,8 +18,6 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode;
-        public TextureWrapMode wrapMode;
     }
 
     public class Texture2D : Texture
@@ -92,12 +88,6 @@ namespace UnityEngine
         }
         public void Apply() { }
         public void Apply(bool mip) { }
-        public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
-        public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
-        public Color[] GetPixels() => pixels.Select(p => (Color)p).ToArray();
-        public void SetPixels(Color[] c) { for (int i = 0; i < c.Length && i < pixels.Length; i++) pixels[i] = c[i]; }
-        public Color32[] GetPixels32() => (Color32[])pixels.Clone();
-        public bool Resize(int w, int h) { width = w; height = h; pixels = new Color32[w * h]; return true; }
     }
 
     public class RenderTexture : Texture
@@ -121,15 +111,12 @@ namespace UnityEngine
         public Material() { }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Vector2 mainTextureScale = Vector2.one, mainTextureOffset = Vector2.zero;
-        public int renderQueue;
         public void SetFloat(string n, float v) => properties[n] = v;
         public float GetFloat(string n) => properties.TryGetValue(n, out var v) && v is float f ? f : 0f;
         public void SetColor(string n, Color c) => properties[n] = c;
         public Color GetColor(string n) => properties.TryGetValue(n, out var v) && v is Color c ? c : Color.white;
         public void SetTexture(string n, Texture t) => properties[n] = t;
         public Texture GetTexture(string n) => properties.TryGetValue(n, out var v) ? v as Texture : null;
-        public bool HasProperty(string n) => properties.ContainsKey(n) || n == "_Color" || n == "_MainTex";
         internal string Show()
         {
             var parts = new List<string> { "material " + name };
@@ -155,8 +142,6 @@ namespace UnityEngine
         public bool enabled { get => on; set => on = value; }
         public Material[] sharedMaterials = new Material[0];
         [NonSerialized] bool instanced;
-        public bool castShadows, receiveShadows;
-        public int sortingOrder;
         public Material sharedMaterial
         {
             get => sharedMaterials.FirstOrDefault();
@@ -178,14 +163,11 @@ namespace UnityEngine
             set { sharedMaterial = value; instanced = true; }
         }
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
-        public bool isVisible => on && go.activeInHierarchy;
         protected internal override string Describe() =>
             (on ? "" : "hidden ") + string.Join(", ", sharedMaterials.Where(m => m != null).Select(m => m.Show()));
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
-    public class LineRenderer : Renderer { }
-    public class MeshFilter : Component { public Mesh mesh, sharedMesh; }
+    public class MeshFilter : Component { public Mesh mesh; }
     public class Mesh : Object { public Bounds bounds; }
 
     public class Sprite : Object
@@ -206,24 +188,19 @@ namespace UnityEngine
             (enabled ? "" : "hidden ") + "sprite " + (sprite == null ? "none" : sprite.name == "" ? "(" + (int)sprite.rect.width + "x" + (int)sprite.rect.height + ")" : sprite.name) + (color == Color.white ? "" : " colour " + color);
     }
 
-    public class Font : Object { }
 
     public class TextMesh : Component
     {
         public string text = "";
         public Color color = Color.white;
         public int fontSize;
-        public float characterSize = 1f, lineSpacing = 1f, offsetZ;
-        public TextAnchor anchor;
         public TextAlignment alignment;
-        public Font font;
         public FontStyle fontStyle;
         protected internal override string Describe() => "text \"" + text.Replace("\n", "\\n") + "\"" + (color == Color.white ? "" : " colour " + color);
     }
 
     public class GUIText : Behaviour { public string text = ""; public Color color = Color.white; protected internal override string Describe() => "text \"" + text + "\""; }
-    public class GUITexture : Behaviour { public Texture texture; public Color color = Color.white; public Rect pixelInset; }
-    public class Light : Behaviour { public Color color = Color.white; public float intensity = 1f; }
+    public class GUITexture : Behaviour { public Texture texture; public Color color = Color.white; }
 
     public class AudioClip : Object
     {
@@ -231,8 +208,6 @@ namespace UnityEngine
         public AudioClip() { }
         public AudioClip(string name, float length) { this.name = name; this.length = length; }
     }
-
-    public class AudioListener : Behaviour { public static float volume = 1f; }
 
     // Plays on game time: a clip plays for its length, or for ever when it loops.
     public class AudioSource : Behaviour
@@ -271,7 +246,6 @@ namespace UnityEngine
         internal float startedAt;
         public float length => clip.length;
         public float time { get => enabled ? (Time.time - startedAt) * speed : 0f; set => startedAt = Time.time - value / (speed == 0 ? 1 : speed); }
-        public float normalizedTime { get => length <= 0 ? 1 : time / length; set => time = value * length; }
     }
 
     // Clips play on game time; a queued clip starts when the one before it ends.
@@ -298,13 +272,6 @@ namespace UnityEngine
             }
         }
         public AnimationState this[string name] => States.TryGetValue(name, out var s) ? s : null;
-        public int GetClipCount() => States.Count;
-        public AnimationClip GetClip(string name) => this[name]?.clip;
-        public void AddClip(AnimationClip c, string name)
-        {
-            clips = clips.Concat(new[] { c }).ToArray();
-            States[name] = new AnimationState { clip = c, name = name, wrapMode = c.wrapMode };
-        }
         public IEnumerator GetEnumerator() => States.Values.ToList().GetEnumerator();
 
         WrapMode ModeOf(AnimationState s) => s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
@@ -366,8 +333,6 @@ namespace UnityEngine
             queue.Clear();
         }
         public void Stop(string name) { if (current != null && current.name == name) Stop(); }
-        public void Rewind() { if (current != null) current.startedAt = Time.time; }
-        public void Sample() { }
         internal override void Activate() { if (playAutomatically && clip != null) Play(); }
         protected internal override string Describe() => isPlaying ? "playing clip " + current.name : "";
     }

@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         bool on = true;
         public bool enabled { get => on; set => on = value; }
-        public bool isTrigger;
         public virtual Vector3 BoxCenter => Vector3.zero;
         public virtual Vector3 BoxSize => Vector3.one;
 
@@ -52,13 +51,7 @@ namespace UnityEngine
         public override Vector3 BoxCenter => center;
         public override Vector3 BoxSize => size;
     }
-    public class MeshCollider : Collider
-    {
-        public Vector3 center = Vector3.zero, size = Vector3.one;
-        public override Vector3 BoxCenter => center;
-        public override Vector3 BoxSize => size;
-    }
-    public class Rigidbody : Component { public bool isKinematic, useGravity; }
+    public class Rigidbody : Component { }
 
     public static class Physics
     {
@@ -88,8 +81,6 @@ namespace UnityEngine
             Raycast(new Ray(origin, direction), out hit, distance, layerMask);
     }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f, depth;
@@ -97,7 +88,6 @@ namespace UnityEngine
         public int cullingMask = -1;
         public Rect rect = new Rect(0, 0, 1, 1);
         public Color backgroundColor = Color.black;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public RenderTexture targetTexture;
 
         public static Camera main =>

@@ -10,9 +10,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
     public enum KeyCode { None, Escape = 27, Return = 13, Space = 32, Home = 278, Menu = 319 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-    public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
     public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, KeyDown = 4, Repaint = 7, Layout = 8, mouseDown = 0, mouseUp = 1, keyDown = 4, repaint = 7, layout = 8 }
     public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
@@ -20,17 +18,6 @@ namespace UnityEngine
     {
         public static float time, deltaTime = Engine.Step, realtimeSinceStartup, timeScale = 1f;
         public static int frameCount;
-        public static float fixedDeltaTime => Engine.Step;
-        public static float unscaledDeltaTime => deltaTime;
-        public static float timeSinceLevelLoad => time;
-    }
-
-    public struct Touch
-    {
-        public int fingerId;
-        public Vector2 position, deltaPosition;
-        public TouchPhase phase;
-        public int tapCount;
     }
 
     public static class Input
@@ -55,45 +42,24 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int b) => b == 0 && up;
         public static bool GetMouseButton(int b) => b == 0 && held;
         public static int touchCount => held || up ? 1 : 0;
-        public static Touch GetTouch(int i) => new Touch
-        {
-            position = pos, deltaPosition = pos - lastPos, tapCount = 1,
-            phase = down ? TouchPhase.Began : up ? TouchPhase.Ended : pos != lastPos ? TouchPhase.Moved : TouchPhase.Stationary
-        };
-        public static Touch[] touches => touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) };
-        public static bool GetKeyDown(KeyCode k) => keys.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => keys.Contains(k);
         public static bool GetKey(KeyCode k) => keys.Contains(k);
-        public static string inputString => typed;
-        public static bool multiTouchEnabled = false;
-        public static DeviceOrientation deviceOrientation => DeviceOrientation.Portrait;
     }
 
     public static class Screen
     {
         public static int width = 1280, height = 720;
-        public static float dpi = 320f;
         public static ScreenOrientation orientation = ScreenOrientation.LandscapeLeft;
-        public static int sleepTimeout;
-        public static bool autorotateToPortrait, autorotateToPortraitUpsideDown, autorotateToLandscapeLeft, autorotateToLandscapeRight;
         public static bool fullScreen = true;
     }
-
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public static class Application
     {
         public static RuntimePlatform platform = RuntimePlatform.Android;
         public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "album-data");
         public static string dataPath => persistentDataPath;
-        public static string temporaryCachePath => persistentDataPath;
         public static string streamingAssetsPath => persistentDataPath;
         public static string loadedLevelName = "";
         public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static int targetFrameRate = 30;
-        public static bool runInBackground;
-        public static string unityVersion => "4.6.0";
         public static void LoadLevel(string name) { Engine.Log("LoadLevel: " + name); Engine.PendingLevel = name; }
         public static void LoadLevel(int index) => LoadLevel(Engine.Scenes.Keys.ElementAt(index));
         public static void OpenURL(string url) => Engine.Log("OpenURL: " + url);
@@ -110,16 +76,11 @@ namespace UnityEngine
         public static void LogError(object message) => Engine.Log("Error: " + message);
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => Engine.Report(e);
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawRay(Vector3 a, Vector3 b) { }
-        public static bool isDebugBuild => true;
     }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier = "host-device-0001";
-        public static string deviceModel => "Host";
-        public static string operatingSystem => "Android OS (stand-in)";
         public static string deviceName => "host";
     }
 
@@ -146,13 +107,10 @@ namespace UnityEngine
         static void Set(string key, string v) { values[key] = v; Save(); }
         public static void SetInt(string key, int v) => Set(key, v.ToString(CultureInfo.InvariantCulture));
         public static void SetFloat(string key, float v) => Set(key, v.ToString(CultureInfo.InvariantCulture));
-        public static void SetString(string key, string v) => Set(key, v.Replace("\n", " "));
-        public static int GetInt(string key, int def = 0) => values.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : def;
         public static float GetFloat(string key, float def = 0) => values.TryGetValue(key, out var v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : def;
         public static string GetString(string key, string def = "") => values.TryGetValue(key, out var v) ? v : def;
         public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteKey(string key) { if (values.Remove(key)) Save(); }
-        public static void DeleteAll() { values.Clear(); Save(); }
     }
 
     // Returns what the host registered under the name.
@@ -162,7 +120,6 @@ namespace UnityEngine
         public static Object Load(string path, Type type) => Load(path) is Object o && type.IsInstanceOfType(o) ? o : null;
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
-        public static void UnloadAsset(Object o) { }
     }
 
     public class Event
@@ -182,7 +139,6 @@ namespace UnityEngine
         public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
         public static int depth;
         public static bool enabled = true;
-        public static GUISkin skin = new GUISkin();
 
         internal static IEnumerable<Event> BeginFrame()
         {
@@ -236,7 +192,6 @@ namespace UnityEngine
         public static GUILayoutOption Height(float h) => new GUILayoutOption();
     }
     public class GUILayoutOption { }
-    public class GUISkin { public GUIStyle label = new GUIStyle(), button = new GUIStyle(), box = new GUIStyle(); }
     public class GUIStyle
     {
         public int fontSize;
@@ -246,7 +201,7 @@ namespace UnityEngine
         public GUIStyle() { }
         public GUIStyle(GUIStyle other) { }
     }
-    public class GUIStyleState { public Color textColor; public Texture2D background; }
+    public class GUIStyleState { public Texture2D background; }
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum TextAlignment { Left, Center, Right }
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }

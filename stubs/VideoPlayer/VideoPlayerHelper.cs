@@ -76,7 +76,6 @@ public class VideoPlayerHelper
     }
     public int GetVideoWidth() => width;
     public int GetVideoHeight() => height;
-    public float GetLength() => length;
     public float GetCurrentPosition()
     {
         if (state != MediaState.PLAYING) return position;

@@ -106,12 +106,7 @@ namespace Vuforia
     }
 
     // Draws a trackable's outline on device; the stand-in draws nothing.
-    public class WireframeBehaviour : MonoBehaviour
-    {
-        public Material lineMaterial;
-        public bool ShowLines = true;
-        public Color LineColor = Color.green;
-    }
+    public class WireframeBehaviour : MonoBehaviour { }
 
     // Bases that nothing in the game runs; their game subclasses only need them to exist.
     public abstract class TurnOffAbstractBehaviour : MonoBehaviour { }

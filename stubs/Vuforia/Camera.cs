@@ -16,11 +16,9 @@ namespace Vuforia
         internal static void Reset() => instance = null;
 
         CameraDirection direction = CameraDirection.CAMERA_DEFAULT;
-        FocusMode focusMode = FocusMode.FOCUS_MODE_NORMAL;
         bool initialized, running;
 
         public bool IsRunning => running;
-        public FocusMode CurrentFocusMode => focusMode;
 
         // The default camera of a phone is its back camera; the direction stays known after Deinit.
         public bool Init(CameraDirection cameraDirection)
@@ -63,7 +61,6 @@ namespace Vuforia
         public bool SetFocusMode(FocusMode mode)
         {
             if (!initialized) { Debug.Log("Camera: focus " + mode + " refused, camera closed"); return false; }
-            focusMode = mode;
             Debug.Log("Camera: focus " + mode);
             return true;
         }
@@ -81,10 +78,6 @@ namespace Vuforia
     // The host's `see MARK` and `lose` commands: one mark in view at a time.
     public static class StandInCamera
     {
-        // The name of the mark being tracked, or null.
-        public static string Tracked =>
-            TrackerManager.Instance.GetStateManager().GetActiveTrackableBehaviours().FirstOrDefault()?.TrackableName;
-
         // The camera turns to the printed mark of that name: the target of that name in an active
         // data set becomes TRACKED (any other tracked target is lost first). False when the camera
         // or the tracker is not running or no such target is loaded.

@@ -41,7 +41,6 @@ namespace Vuforia
             if (handler != null && !mHandlers.Contains(handler)) mHandlers.Add(handler);
         }
 
-        public bool UnregisterTrackableEventHandler(ITrackableEventHandler handler) => mHandlers.Remove(handler);
 
         // What the tracker does each frame it sees or loses the target: on a change, every
         // registered handler hears (previous, new); handlers on destroyed objects are skipped.

@@ -96,7 +96,6 @@ namespace Vuforia
         }
 
         public IEnumerable<DataSet> GetActiveDataSets() => activeDataSets.ToList();
-        public IEnumerable<DataSet> GetDataSets() => dataSets.ToList();
 
         internal bool IsActiveTrackable(Trackable t) => t != null && activeDataSets.Any(d => d.Contains(t));
     }
