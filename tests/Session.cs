@@ -85,6 +85,7 @@ namespace Tests
         {
             Server.Stop();
             UnityEngine.Engine.Reset();
+            Directory.Delete(Path.GetDirectoryName(Data), true);
         }
     }
 }
