@@ -30,6 +30,9 @@ public class Order
     public List<Commodity> Commoditys = new List<Commodity>();
 
     const string InfoFile = "OrderInfo.xml";
+    static readonly string[] orderFields = { "orderid", "companyId", "customerid", "state", "stateFlag", "deviceNum", "orderCommodityNum",
+        "price", "twoCode", "twoCodeUrl", "invitationTwoCodeUrl", "companyName", "companyLOGO", "name", "email", "phone", "spDate",
+        "orderNumber", "balanceDate" };
     static readonly string[] commodityFields = { "id", "orderListId", "commodityName", "commodityNumber", "fileIosUrl", "fileAndroidUrl",
         "fileWinPhoneUrl", "fileContent", "openFlag", "picture", "markId", "markName", "markType", "smallImageUrl", "markNumber",
         "proFile", "addTime", "version", "isInvitation", "CodeMode", "classId", "sclassId", "className", "sclassName" };
@@ -42,25 +45,10 @@ public class Order
         path = path.TrimEnd('/') + "/";
         FileManage.CreateDirectory(path);
         WriteXml.createXml("order");
-        WriteXml.addElement("order", "orderid", orderid.ToString());
-        WriteXml.addElement("order", "companyId", companyId.ToString());
-        WriteXml.addElement("order", "customerid", customerid.ToString());
-        WriteXml.addElement("order", "state", state.ToString());
-        WriteXml.addElement("order", "stateFlag", stateFlag.ToString());
-        WriteXml.addElement("order", "deviceNum", deviceNum.ToString());
-        WriteXml.addElement("order", "orderCommodityNum", orderCommodityNum.ToString());
-        WriteXml.addElement("order", "price", price.ToString(System.Globalization.CultureInfo.InvariantCulture));
-        WriteXml.addElement("order", "twoCode", twoCode);
-        WriteXml.addElement("order", "twoCodeUrl", twoCodeUrl);
-        WriteXml.addElement("order", "invitationTwoCodeUrl", invitationTwoCodeUrl);
-        WriteXml.addElement("order", "companyName", companyName);
-        WriteXml.addElement("order", "companyLOGO", companyLOGO);
-        WriteXml.addElement("order", "name", name);
-        WriteXml.addElement("order", "email", email);
-        WriteXml.addElement("order", "phone", phone);
-        WriteXml.addElement("order", "spDate", spDate);
-        WriteXml.addElement("order", "orderNumber", orderNumber);
-        WriteXml.addElement("order", "balanceDate", balanceDate.ToString("yyyy-MM-dd HH:mm:ss"));
+        foreach (string field in orderFields)
+        {
+            WriteXml.addElement("order", field, FieldText(this, field));
+        }
         WriteXml.addElement("order", "commoditys");
         for (int i = 0; i < Commoditys.Count; i++)
         {
@@ -68,7 +56,7 @@ public class Order
             WriteXml.addElement("commoditys", node);
             foreach (string field in commodityFields)
             {
-                WriteXml.addElement(node, field, CommodityValue(Commoditys[i], field));
+                WriteXml.addElement(node, field, FieldText(Commoditys[i], field));
             }
         }
         FileManage.CreateWriteToFile(path + InfoFile, WriteXml.xmlString);
@@ -84,25 +72,10 @@ public class Order
         {
             return;
         }
-        orderid = Convert.ToInt32(ReadXml.GetElementInnerTextWithName("order", "orderid"));
-        companyId = Convert.ToInt32(ReadXml.GetElementInnerTextWithName("order", "companyId"));
-        customerid = Convert.ToInt32(ReadXml.GetElementInnerTextWithName("order", "customerid"));
-        state = Convert.ToInt32(ReadXml.GetElementInnerTextWithName("order", "state"));
-        stateFlag = Convert.ToInt32(ReadXml.GetElementInnerTextWithName("order", "stateFlag"));
-        deviceNum = Convert.ToInt32(ReadXml.GetElementInnerTextWithName("order", "deviceNum"));
-        orderCommodityNum = Convert.ToInt32(ReadXml.GetElementInnerTextWithName("order", "orderCommodityNum"));
-        price = Convert.ToSingle(ReadXml.GetElementInnerTextWithName("order", "price"), System.Globalization.CultureInfo.InvariantCulture);
-        twoCode = ReadXml.GetElementInnerTextWithName("order", "twoCode");
-        twoCodeUrl = ReadXml.GetElementInnerTextWithName("order", "twoCodeUrl");
-        invitationTwoCodeUrl = ReadXml.GetElementInnerTextWithName("order", "invitationTwoCodeUrl");
-        companyName = ReadXml.GetElementInnerTextWithName("order", "companyName");
-        companyLOGO = ReadXml.GetElementInnerTextWithName("order", "companyLOGO");
-        name = ReadXml.GetElementInnerTextWithName("order", "name");
-        email = ReadXml.GetElementInnerTextWithName("order", "email");
-        phone = ReadXml.GetElementInnerTextWithName("order", "phone");
-        spDate = ReadXml.GetElementInnerTextWithName("order", "spDate");
-        orderNumber = ReadXml.GetElementInnerTextWithName("order", "orderNumber");
-        balanceDate = Convert.ToDateTime(ReadXml.GetElementInnerTextWithName("order", "balanceDate"));
+        foreach (string field in orderFields)
+        {
+            SetField(this, field, ReadXml.GetElementInnerTextWithName("order", field));
+        }
         Commoditys.Clear();
         XmlNodeList xnl = ReadXml.GetXmlNodeList("commoditys");
         if (xnl.Count == 0)
@@ -114,20 +87,26 @@ public class Order
             Commodity c = new Commodity();
             foreach (string field in commodityFields)
             {
-                System.Reflection.FieldInfo f = typeof(Commodity).GetField(field);
-                f.SetValue(c, Convert.ChangeType(node.SelectSingleNode(field).InnerText, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                SetField(c, field, node.SelectSingleNode(field).InnerText);
             }
             Commoditys.Add(c);
         }
     }
 
-    static string CommodityValue(Commodity c, string field)
+    static string FieldText(object o, string field)
     {
-        if (field == "addTime")
+        object value = o.GetType().GetField(field).GetValue(o);
+        if (value is DateTime)
         {
-            return c.addTime.ToString("yyyy-MM-dd HH:mm:ss");
+            return ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss");
         }
-        return Convert.ToString(typeof(Commodity).GetField(field).GetValue(c), System.Globalization.CultureInfo.InvariantCulture);
+        return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    static void SetField(object o, string field, string text)
+    {
+        System.Reflection.FieldInfo f = o.GetType().GetField(field);
+        f.SetValue(o, Convert.ChangeType(text, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
     }
 
     /// <summary>

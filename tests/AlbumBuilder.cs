@@ -61,18 +61,12 @@ namespace Tests
             foreach (var f in Pro) File.WriteAllBytes(Path.Combine(line, f.Key), f.Value);
             File.WriteAllText(Path.Combine(st, pro, "101.xml"),
                 "<QCARConfig><Tracking><ImageTarget name=\"1001\" size=\"" + TargetSize + "\" /></Tracking></QCARConfig>");
-            Session.NoHelp(s);
         }
 
         // Registers, downloads and opens the album, then shows mark 1001.
         public Session Open()
         {
-            var s = new Session(before: Write);
-            s.Run("wait 0.5");
-            ARGlobleManager.PathURL = GlobleMessage.commoditysDataPath;
-            s.Run("wait 0.5", "scan " + Two, "wait 0.3", "tap AlbumCard0/NormalCard/button_start", "wait 2",
-                  "tap AlbumCard0/NormalCard/button_start", "wait 0.5");
-            Assert.Equal("AR", Application.loadedLevelName);
+            var s = ARTests.OpenAlbum(before: Write);
             s.Run("see 1001", "wait 0.2");
             Assert.NotNull(GameObject.Find("1001/" + Number + "(Clone)").GetComponent("T" + CodeMode));
             return s;
