@@ -217,21 +217,7 @@ namespace UnityEngine
         public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            var m = Engine.FindMethod(GetType(), methodName, value == null ? 0 : 1);
-            if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            return StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
-        }
-        public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, methodName);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, routine);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
-
-        public void Invoke(string methodName, float time) => Engine.StartInvoke(this, methodName, time, -1f);
-        public void CancelInvoke() => Engine.StopCoroutines(this, "Invoke:");
-        public void CancelInvoke(string methodName) => Engine.StopCoroutines(this, "Invoke:" + methodName);
+        public void StopAllCoroutines() => Engine.StopCoroutines(this);
     }
 
     public class Transform : Component, IEnumerable

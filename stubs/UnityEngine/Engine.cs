@@ -27,7 +27,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string name;
         internal bool done;
         internal float resumeAt;
         internal bool endOfFrame;
@@ -213,9 +212,9 @@ namespace UnityEngine
         }
 
         // ---- coroutines
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name = null)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var c = new Coroutine { owner = owner, routine = routine, name = name ?? routine?.GetType().Name };
+            var c = new Coroutine { owner = owner, routine = routine };
             if (routine == null) { c.done = true; return c; }
             coroutines.Add(c);
             Advance(c);
@@ -248,35 +247,7 @@ namespace UnityEngine
                 Advance(c);
             }
         }
-        internal static void StopCoroutines(MonoBehaviour owner, object which)
-        {
-            coroutines.RemoveAll(c => c.owner == owner && (which == null
-                || (which is string s && (c.name == s || (s.StartsWith("Invoke:") && c.name.StartsWith(s)) || c.routine.GetType().Name.Contains("<" + s + ">")))
-                || (which is IEnumerator e && c.routine == e) || which == c));
-        }
-        internal static bool HasCoroutine(MonoBehaviour owner, string name) => coroutines.Any(c => c.owner == owner && c.name.StartsWith(name));
-        internal static IEnumerator Invoker(MonoBehaviour mb, string method, float time, float repeat)
-        {
-            return new InvokeRoutine(mb, method, time, repeat);
-        }
-        sealed class InvokeRoutine : IEnumerator
-        {
-            readonly MonoBehaviour mb; readonly string method; readonly float repeat; int step;
-            object current;
-            public InvokeRoutine(MonoBehaviour mb, string method, float time, float repeat) { this.mb = mb; this.method = method; this.repeat = repeat; current = new WaitForSeconds(time); }
-            public object Current => current;
-            public bool MoveNext()
-            {
-                if (step++ == 0) return true;
-                Invoke(mb, method);
-                if (repeat < 0) return false;
-                current = new WaitForSeconds(repeat);
-                return true;
-            }
-            public void Reset() { }
-        }
-        internal static Coroutine StartInvoke(MonoBehaviour mb, string method, float time, float repeat) =>
-            StartCoroutine(mb, Invoker(mb, method, time, repeat), "Invoke:" + method);
+        internal static void StopCoroutines(MonoBehaviour owner) => coroutines.RemoveAll(c => c.owner == owner);
 
         // ---- destroy and clone
         internal static void Destroy(Object o, float t)
@@ -316,13 +287,7 @@ namespace UnityEngine
                 var copyGo = (GameObject)Clone(comp.go, pos, rot);
                 return copyGo.comps[comp.go.comps.IndexOf(comp)];
             }
-            if (!(original is GameObject src))
-            {
-                var m = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
-                if (m is Material mat) mat.properties = new Dictionary<string, object>(((Material)original).properties);
-                m.name = original.name + "(Clone)";
-                return m;
-            }
+            var src = (GameObject)original;
             var map = new Dictionary<Object, Object>();
             GameObject root = null;
             bool wasAssets = BuildingAssets;

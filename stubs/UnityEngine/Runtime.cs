@@ -9,7 +9,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
-    public enum KeyCode { None, Escape = 27, Return = 13, Space = 32, Home = 278, Menu = 319 }
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
     public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, KeyDown = 4, Repaint = 7, Layout = 8, mouseDown = 0, mouseUp = 1, keyDown = 4, repaint = 7, layout = 8 }
     public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
@@ -24,17 +23,14 @@ namespace UnityEngine
     {
         static Vector3 pos;
         static bool held, down, up;
-        static Vector3 lastPos;
         public static string typed = "";
-        static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
         // The host's input for the next frame.
         public static void Press(float x, float y) { pos = new Vector3(x, y, 0); down = true; held = true; }
         public static void Move(float x, float y) { pos = new Vector3(x, y, 0); }
         public static void Release(float x, float y) { pos = new Vector3(x, y, 0); up = true; held = false; }
         public static void Type(string text) { typed += text; }
-        public static void Key(KeyCode k) { keys.Add(k); }
-        internal static void EndFrame() { down = up = false; typed = ""; keys.Clear(); lastPos = pos; }
+        internal static void EndFrame() { down = up = false; typed = ""; }
         internal static void Reset() { EndFrame(); held = false; pos = Vector3.zero; }
 
         public static Vector3 mousePosition => pos;
@@ -42,7 +38,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int b) => b == 0 && up;
         public static bool GetMouseButton(int b) => b == 0 && held;
         public static int touchCount => held || up ? 1 : 0;
-        public static bool GetKey(KeyCode k) => keys.Contains(k);
     }
 
     public static class Screen
