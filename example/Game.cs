@@ -84,7 +84,7 @@ namespace Host
                     case "tap":
                         var target = FindCollider(arg);
                         if (target == null) return "no active object with a collider named " + arg + "\n";
-                        var p = ScreenPointOf(target);
+                        if (!(ScreenPointOf(target) is Vector3 p)) return arg + " is not on the screen\n";
                         Press(p.x, p.y);
                         Release(p.x, p.y);
                         Frames(2);
@@ -135,15 +135,16 @@ namespace Host
             Engine.SceneObjects().Where(g => g.activeInHierarchy && ("/" + Engine.PathOf(g)).EndsWith("/" + name))
                 .Select(g => g.GetComponent<Collider>()).FirstOrDefault(c => c != null && c.enabled);
 
-        // Where the collider's centre shows on the screen, through the front-most camera that sees its layer.
-        public static Vector3 ScreenPointOf(Collider c)
+        // Where the collider's centre shows on the screen, through the front-most camera that sees its
+        // layer; null where no camera shows it.
+        public static Vector3? ScreenPointOf(Collider c)
         {
             Vector3 world = c.transform.TransformPoint(c.BoxCenter);
             var cam = Camera.allCameras.Where(k => (k.cullingMask & (1 << c.gameObject.layer)) != 0)
                 .Select(k => (k, v: k.WorldToViewportPoint(world)))
                 .Where(x => x.v.z > 0 && x.v.x >= 0 && x.v.x <= 1 && x.v.y >= 0 && x.v.y <= 1)
-                .OrderByDescending(x => x.k.depth).Select(x => x.k).FirstOrDefault() ?? Camera.main;
-            return cam.WorldToScreenPoint(world);
+                .OrderByDescending(x => x.k.depth).Select(x => x.k).FirstOrDefault();
+            return cam?.WorldToScreenPoint(world);
         }
     }
 

@@ -73,13 +73,15 @@ namespace Host
             return c;
         }
 
-        // A message window (Message) in front of everything, hidden until shown.
+        // A message window (Message) in front of everything, hidden until shown; its background
+        // takes the taps that land on it.
         public static Message MessageWindow(int layer, float z)
         {
             var root = Obj("Message", null, 0, 0, z, true, layer);
             var msg = root.AddComponent<Message>();
             msg.window = Obj("window", root, 0, 0, 0, false, layer);
             Picture(msg.window, "message_bg");
+            Box(msg.window, 8, 5);
             msg.titleTm = Text(Obj("title", msg.window, 0, 1.5f, -0.1f, true, layer));
             msg.textTm = Text(Obj("text", msg.window, 0, 0, -0.1f, true, layer));
             msg.urlButton = Button("buttonType1", msg.window, -1.5f, -1.5f, -0.1f, 2, 1, true, layer);
@@ -115,18 +117,21 @@ namespace Host
             addCtrl.posOnWide = new Vector3(7.5f, -3.5f, -1);
             addCtrl.posOnNarrow = new Vector3(4.5f, -3.5f, -1);
 
-            var more = Obj("MoreMenu", null, 7.5f, 4, -1);
+            // Btn_MoreMenu opens its menu above and left of the button: the button stands low on the
+            // right, in front of the open menu.
+            var more = Obj("MoreMenu", null, 6, -4, -1);
             var menu = Obj("menu", more, -1.8f, 1.5f, -1);
             Picture(menu, "menu");
             Box(menu, 3, 5);
             for (int i = 1; i <= 7; i++) Button("option" + i, menu, 0, 2.1f - i * 0.6f, -0.1f, 2.5f, 0.5f);
-            Button("button_more", more, 0, 0, 0);
+            Button("button_more", more, 0, 0, -1.5f);
             var moreCtrl = more.AddComponent<Btn_MoreMenu>();
             moreCtrl.rayCam = cam;
-            moreCtrl.posOnWide = new Vector3(7.5f, 4, -1);
-            moreCtrl.posOnNarrow = new Vector3(4.5f, 4, -1);
+            moreCtrl.posOnWide = new Vector3(6, -4, -1);
+            moreCtrl.posOnNarrow = new Vector3(3, -4, -1);
 
-            MessageWindow(0, -3);
+            // On the list's touch layer, so that UIEventControl's nearest hit is the open message.
+            MessageWindow(TouchLayer, -3);
         }
 
         // The album card (ListViewHandle.listCellPrefab): four sides, their buttons, texts and bars.

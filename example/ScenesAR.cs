@@ -102,17 +102,19 @@ namespace Host
             ctrl.yincangTf = root.transform;
             ctrl.btn_choiceScene = choice;
             ctrl.button_tolist = back;
-            ctrl.btn_On_Off = Button("btn_On_Off", root, 7.5f, -4, -0.1f, 1, 1, true, UILayer);
-            ctrl.button_more = Button("button_more", root, 7.5f, 2.5f, -0.1f, 1, 1, true, UILayer);
-            var tools = ctrl.toolButtonsGo = Obj("tools", root, 0, 0, 0, false, UILayer);
-            var toolsPos = tools.AddComponent<toolsPosCtrl>();
+            // The right-hand column: toolsPosCtrl brings it in on a narrow screen.
+            var column = Obj("toolsPos", root, 0, 0, 0, true, UILayer);
+            var toolsPos = column.AddComponent<toolsPosCtrl>();
             toolsPos.posOnWide = new Vector3(UIX, 0, 0);
             toolsPos.posOnNarrow = new Vector3(UIX - 3, 0, 0);
+            ctrl.btn_On_Off = Button("btn_On_Off", column, 7.5f, -4, -0.1f, 1, 1, true, UILayer);
+            ctrl.button_more = Button("button_more", column, 7.5f, 2.5f, -0.1f, 1, 1, true, UILayer);
+            var tools = ctrl.toolButtonsGo = Obj("tools", column, 0, 0, 0, false, UILayer);
             ctrl.btn_switchCam = Button("btn_switchCam", tools, 7.5f, -2.8f, -0.1f, 1, 1, true, UILayer);
             ctrl.btn_takePhoto = Button("btn_takePhoto", tools, 7.5f, -1.6f, -0.1f, 1, 1, true, UILayer);
             ctrl.btn_recordVideo = Button("btn_recordVideo", tools, 7.5f, -0.4f, -0.1f, 1, 1, true, UILayer);
             ctrl.btn_toGallery = Button("btn_toGallery", tools, 7.5f, 0.8f, -0.1f, 1, 1, true, UILayer);
-            ctrl.btn_stopRecord = Button("btn_stopRecord", uiRoot, 7.5f, -4, -0.2f, 1, 1, false, UILayer);
+            ctrl.btn_stopRecord = Button("btn_stopRecord", column, 7.5f, -4, -0.2f, 1, 1, false, UILayer);
             ctrl.waterMark = new Texture2D(1, 1) { name = "waterMark" };
             ctrl.videoMark = Obj("videoMark", uiRoot, 0, 0, -0.5f, false, UILayer);
             Picture(ctrl.videoMark, "videoMark");

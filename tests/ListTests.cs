@@ -96,7 +96,10 @@ namespace Tests
             using (var s = Registered(x => Settings(x, "androidversion", "1.1.0")))
             {
                 Assert.Contains("当前程序有更新版本", s.Dump());
-                Assert.Contains("OpenURL: http://example.com/magicalbum/android", s.Run("tap buttonType1"));
+                // The link button lies over the card's button_start: the tap reaches the message alone.
+                string log = s.Run("tap buttonType1", "wait 0.5");
+                Assert.Contains("OpenURL: http://example.com/magicalbum/android", log);
+                Assert.DoesNotContain("click button_start", log);
             }
         }
 
@@ -148,17 +151,27 @@ namespace Tests
             Assert.DoesNotContain("fstHelp", s.Dump());
         }
 
-        [Fact]
-        public void MoreMenuOpensClosesAndRunsItsOptions()
+        [Theory]
+        [InlineData(1280, 720)]
+        [InlineData(1024, 768)]
+        public void MoreMenuOpensClosesAndRunsItsOptions(int width, int height)
         {
-            using var s = Registered();
+            using var s = Registered(x => { x.Width = width; x.Height = height; });
             Assert.True(!s.Dump().Contains("MoreMenu/menu"), s.Log + s.Dump());
             s.Run("tap button_more", "wait 0.5");
             Assert.Contains("MoreMenu/menu/option7", s.Dump());
             s.Run("tap menu", "wait 0.5");
             Assert.DoesNotContain("MoreMenu/menu", s.Dump());
-            foreach (var o in new[] { "option4", "option5", "option6", "option7" })
-                Assert.Contains("OpenURL: ", s.Run("tap button_more", "wait 0.5", "tap " + o, "wait 0.5"));
+            s.Run("tap button_more", "wait 0.5");
+            Assert.DoesNotContain("click menu", s.Run("tap button_more", "wait 0.5"));
+            Assert.DoesNotContain("MoreMenu/menu", s.Dump());
+            foreach (int i in new[] { 1, 2, 4, 5, 6, 7 })
+            {
+                string ran = s.Run("tap button_more", "wait 0.5", "tap option" + i, "wait 0.5");
+                Assert.Contains("click menu: option" + i, ran);
+                Assert.Equal(i >= 4, ran.Contains("OpenURL: "));
+                Assert.DoesNotContain("click button_", ran);
+            }
             var log = s.Run("tap button_more", "wait 0.5", "tap option3", "wait 1");
             Assert.Matches("LoadLevel: EmptyScene[\\s\\S]*LoadLevel: First_List", log);
             Assert.False(PlayerPrefs.HasKey("fst_xiangce") && PlayerPrefs.HasKey("fst_shibie") && !s.Dump().Contains("fstHelp"));

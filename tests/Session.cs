@@ -32,11 +32,12 @@ namespace Tests
             Restart(scene);
         }
         readonly string key;
+        public int Width = 1280, Height = 720; // the screen, set by a test's before
 
         // A new Game on the same data folder (the app started again).
         public void Restart(string scene = "First_List")
         {
-            Game = new Game(new Options { Scene = scene, Data = Data, Service = Server.ServiceUrl, Key = key });
+            Game = new Game(new Options { Scene = scene, Data = Data, Service = Server.ServiceUrl, Key = key, Width = Width, Height = Height });
             Log += Game.Take();
         }
 

@@ -8,17 +8,19 @@ namespace Tests
     // Issue "AR toolbar": UI_Click_Ctrl's buttons in the AR scene, and the objects that place themselves.
     public class ToolbarTests
     {
-        static Session AR() => ARTests.OpenAlbum();
+        static Session AR(int width = 1280, int height = 720) => ARTests.OpenAlbum(before: x => { x.Width = width; x.Height = height; });
 
-        [Fact]
-        public void OnOffShowsAndHidesTheTools()
+        [Theory]
+        [InlineData(1280, 720)]
+        [InlineData(1024, 768)]
+        public void OnOffShowsAndHidesTheTools(int width, int height)
         {
-            using var s = AR();
+            using var s = AR(width, height);
             s.Run("wait 0.2", "tap btn_On_Off");
-            Assert.True(GameObject.Find("UIRoot/tools").activeSelf);
+            Assert.True(GameObject.Find("toolsPos/tools").activeSelf);
             Assert.Equal(180f, GameObject.Find("btn_On_Off").transform.localEulerAngles.z, 1);
             s.Run("tap btn_On_Off");
-            Assert.Null(GameObject.Find("UIRoot/tools"));
+            Assert.Null(GameObject.Find("toolsPos/tools"));
             Assert.Equal(0f, GameObject.Find("btn_On_Off").transform.localEulerAngles.z, 1);
         }
 
