@@ -20,10 +20,10 @@ namespace Host
             var mask = Obj("MaskOut", arCamera, 0, 0, 50);
             mask.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material { name = "background" }, new Material { name = "border" } };
             mask.AddComponent<MaskOutBehaviour>().maskMaterial = new Material { name = "DepthMask" };
-            // A target placed in the scene, off stage: its mesh is turned off at run time and a
-            // wireframe shows while it is tracked.
+            // A target placed in the scene, off stage, tracked by its trackable name: its mesh is
+            // turned off at run time and a wireframe shows while it is tracked.
             var wire = Obj("WireframeTarget", null, 0, -50, 0);
-            wire.AddComponent<ImageTargetBehaviour>();
+            wire.AddComponent<ImageTargetBehaviour>().mTrackableName = "WireframeTarget";
             wire.AddComponent<WireframeTrackableEventHandler>();
             var mesh = Obj("mesh", wire);
             mesh.AddComponent<MeshFilter>();

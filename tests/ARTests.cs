@@ -116,11 +116,13 @@ namespace Tests
             Assert.Null(GameObject.Find("WireframeTarget/mesh").GetComponent<MeshRenderer>());
             Assert.Null(GameObject.Find("WireframeTarget/Word/Text"));
             var target = GameObject.Find("WireframeTarget");
-            target.GetComponent<TrackableBehaviour>().SetStatus(TrackableBehaviour.Status.NOT_FOUND);
             Assert.False(target.GetComponentInChildren<Collider>().enabled);
             Assert.False(target.GetComponentInChildren<WireframeBehaviour>().enabled);
-            target.GetComponent<TrackableBehaviour>().SetStatus(TrackableBehaviour.Status.TRACKED);
+            s.Run("see WireframeTarget");
             Assert.True(target.GetComponentInChildren<Renderer>().enabled);
+            Assert.True(target.GetComponentInChildren<WireframeBehaviour>().enabled);
+            s.Run("lose");
+            Assert.False(target.GetComponentInChildren<Renderer>().enabled);
         }
     }
 }

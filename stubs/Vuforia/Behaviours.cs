@@ -33,8 +33,8 @@ namespace Vuforia
         public static IBehaviourComponentFactory Instance { get; set; }
     }
 
-    // The ARCamera's behaviour: it starts the camera and the object tracker, and takes them down
-    // (with every data set) when the AR scene goes away.
+    // The ARCamera's behaviour: it starts the camera and the object tracker, runs the tracker's
+    // frames, and takes them down (with every data set) when the AR scene goes away.
     public abstract class QCARAbstractBehaviour : MonoBehaviour
     {
         public CameraDevice.CameraDirection CameraDirection = CameraDevice.CameraDirection.CAMERA_DEFAULT;
@@ -50,6 +50,8 @@ namespace Vuforia
             CameraDevice.Instance.Start();
             TrackerManager.Instance.GetTracker<ObjectTracker>().Start();
         }
+
+        void Update() => TrackerManager.Instance.GetStateManager().ReportNew();
 
         void OnDestroy()
         {

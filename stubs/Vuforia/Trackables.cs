@@ -1,6 +1,7 @@
 // Stand-in for the Vuforia AR SDK (no camera: the host's `see MARK` / `lose` commands play the camera).
-// Trackables (the targets of a loaded data set) and the behaviours that stand for them in the scene:
-// each keeps a tracking status and tells its registered handlers when the status changes.
+// Trackables (the targets of a loaded data set, or of an image target placed in the scene) and the
+// behaviours that stand for them in the scene: each keeps a tracking status and tells its registered
+// handlers when the status changes.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,7 +28,8 @@ namespace Vuforia
     {
         public enum Status { UNKNOWN, UNDEFINED, NOT_FOUND, DETECTED, TRACKED, EXTENDED_TRACKED }
 
-        [SerializeField] protected string mTrackableName = "";
+        // The inspector's trackable name, which a target placed in the scene is tracked by.
+        public string mTrackableName = "";
         protected Status mStatus = Status.UNKNOWN;
         protected Trackable mTrackable;
         readonly List<ITrackableEventHandler> mHandlers = new List<ITrackableEventHandler>();
@@ -57,12 +59,11 @@ namespace Vuforia
             }
         }
 
-        // Ties a behaviour the state manager made to its trackable of a data set.
+        // Ties a behaviour to its trackable; the tracker's next frame reports it NOT_FOUND.
         internal virtual void Bind(Trackable trackable)
         {
             mTrackable = trackable;
             mTrackableName = trackable.Name;
-            mStatus = Status.NOT_FOUND;
         }
 
         protected override string Describe() => "trackable " + mTrackableName + " " + mStatus;

@@ -1,6 +1,7 @@
 // Stand-in for the Vuforia AR SDK (no camera: the host's `see MARK` / `lose` commands play the camera).
 // The tracker manager, the object tracker with its data sets (read from the data set's XML file)
-// and the state manager, which makes one scene object per image target of an active data set.
+// and the state manager, which makes one scene object per image target of an active data set and
+// takes on the image targets placed in the scene when the tracker starts.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -46,6 +47,12 @@ namespace Vuforia
         static StateManager States => TrackerManager.Instance.GetStateManager();
 
         protected ObjectTracker() { }
+
+        public override bool Start()
+        {
+            States.Place();
+            return base.Start();
+        }
 
         // A stopped tracker sees nothing: every target it tracked is lost.
         public override void Stop()
@@ -97,14 +104,16 @@ namespace Vuforia
 
         public IEnumerable<DataSet> GetActiveDataSets() => activeDataSets.ToList();
 
-        internal bool IsActiveTrackable(Trackable t) => t != null && activeDataSets.Any(d => d.Contains(t));
+        // A target placed in the scene belongs to no data set and is tracked while the tracker runs.
+        internal bool IsActiveTrackable(Trackable t) =>
+            t != null && (activeDataSets.Any(d => d.Contains(t)) || !dataSets.Any(d => d.Contains(t)));
     }
 
     public class DataSet
     {
         public enum StorageType { STORAGE_APP, STORAGE_APPRESOURCE, STORAGE_ABSOLUTE }
 
-        static int nextId;
+        internal static int nextId;
         internal static void Reset() => nextId = 0;
 
         readonly List<Trackable> trackables = new List<Trackable>();
@@ -155,7 +164,7 @@ namespace Vuforia
         public IEnumerable<Trackable> GetTrackables() => trackables.ToList();
         public bool Contains(Trackable trackable) => trackables.Contains(trackable);
 
-        sealed class ImageTargetData : ImageTarget
+        internal sealed class ImageTargetData : ImageTarget
         {
             readonly Vector2 size;
             public ImageTargetData(string name, int id, Vector2 size) { Name = name; ID = id; this.size = size; }
@@ -211,6 +220,24 @@ namespace Vuforia
                 tb.Bind(t);
                 behaviours.Add(tb);
             }
+        }
+
+        // When the tracker starts: each image target placed in the scene that has no trackable yet
+        // gets one of its inspector's trackable name and size, and is registered like a data set's.
+        internal void Place()
+        {
+            foreach (var tb in UnityEngine.Object.FindObjectsOfType<ImageTargetAbstractBehaviour>().Where(b => b.Trackable == null))
+            {
+                tb.Bind(new DataSet.ImageTargetData(tb.TrackableName, ++DataSet.nextId, tb.GetSize()));
+                behaviours.Add(tb);
+            }
+        }
+
+        // The tracker's frame: a target it has not reported on yet is not in view.
+        internal void ReportNew()
+        {
+            foreach (var b in GetTrackableBehaviours().Where(b => b.CurrentStatus == TrackableBehaviour.Status.UNKNOWN))
+                b.SetStatus(TrackableBehaviour.Status.NOT_FOUND);
         }
 
         // Forgets the behaviours of a destroyed data set, leaving their objects as they are.
