@@ -48,6 +48,7 @@ namespace Host
         {
             Engine.Reset();
             Vuforia.StandInCamera.Reset();
+            com.mob.ShareREC.StartedAt = com.mob.ShareREC.StoppedAt = -1f;
             Engine.Output = TextWriter.Synchronized(output);
             Directory.CreateDirectory(o.Data);
             Directory.SetCurrentDirectory(o.Data);

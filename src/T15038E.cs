@@ -103,7 +103,7 @@ public class T15038E : MonoBehaviour, ISignPersonality {
             }
             else if (allObj[3].animation.IsPlaying("dj_2_1"))
             {
-                allCtrl[3].PlayAnimation("hd_2_1");
+                allCtrl[3].PlayAnimationImmediate("hd_2_1", false);
                 allCtrl[3].PlayAnimation("dj_0");
             }   
         }

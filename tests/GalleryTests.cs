@@ -145,7 +145,7 @@ namespace Tests
         public void MyVideosEditsTheLastRecording()
         {
             using var s = new Session("MyVideos", server: false);
-            Assert.Matches("ShareREC: (no recording to edit|editing the last recording)", s.Log);
+            Assert.Contains("ShareREC: no recording to edit", s.Log);
         }
 
         [Fact]

@@ -101,7 +101,7 @@ namespace Tests
             string tuzi = n + "(Clone)/model/tuzi_Prefab";
             var b = new AlbumBuilder(n, "15038E", $"{n}\n{n}/model\n{n}/model/15038E_Prefab | Animation clips=cc_0:1,dj_0:2\n" +
                 $"{n}/model/flower_Prefab | Animation clips=cc_0:1,dj_0:2\n{n}/model/luobo_Prefab | Animation clips=cc_0:1,dj_0:2\n" +
-                $"{n}/model/tuzi_Prefab | Animation clips=cc_0:1,dj_0:2,hd_0:1,dj_1:2,hd_1_0:1,hd_1_1:1,dj_2_1:2,hd_2_1:1\n" +
+                $"{n}/model/tuzi_Prefab | Animation clips=cc_0:1,dj_0:2,hd_0:1,dj_1:2:Loop,hd_1_0:1,hd_1_1:1,dj_2_1:2:Loop,hd_2_1:1\n" +
                 $"{n}/model/tuzi_Prefab/tuzi_body | BoxCollider size=1,1,1\n" + Pics(n, n, 2)).Pictures(2);
             using var s = b.Open();
             s.Run("wait 1.2");
@@ -109,7 +109,7 @@ namespace Tests
             s.Run("press 100 100", "release 100 100");
             Assert.Equal("hd_0", Clip(s, tuzi));
             Assert.Equal("cc_0", Clip(s, n + "(Clone)/model/luobo_Prefab"));
-            s.Run("wait 1.1");
+            s.Run("wait 3.1");
             Assert.Equal("dj_1", Clip(s, tuzi));
             s.Run("press 100 100", "release 100 100");
             Assert.Equal("hd_1_0", Clip(s, tuzi));
@@ -117,9 +117,9 @@ namespace Tests
             Assert.Equal("dj_1", Clip(s, tuzi));
             s.Run("tap tuzi_body");
             Assert.Equal("hd_1_1", Clip(s, tuzi));
-            s.Run("wait 1.1");
+            s.Run("wait 3.1");
             Assert.Equal("dj_2_1", Clip(s, tuzi));
-            s.Run("tap tuzi_body", "wait 2");
+            s.Run("tap tuzi_body");
             Assert.Equal("hd_2_1", Clip(s, tuzi));
             s.Run("wait 1");
             Assert.Equal("dj_0", Clip(s, tuzi));

@@ -66,6 +66,8 @@ namespace Tests
             Assert.Contains("ShareREC: playing the last recording", log);
             Assert.Null(GameObject.Find("recordVideoTime(Clone)"));
             Assert.NotNull(GameObject.Find("btn_On_Off"));
+            s.Restart("MyVideos");
+            Assert.Contains("ShareREC: editing the last recording", s.Log);
         }
 
         [Fact]

@@ -1,7 +1,9 @@
 // Stand-in for the ShareREC screen recorder (a device's recorder): it keeps each recording's start
-// and stop times and says what it does; it records no pictures.
+// and stop times, the last recording's length in the phone's data folder, and says what it does;
+// it records no pictures.
 using System;
 using System.Collections;
+using System.IO;
 using UnityEngine;
 
 namespace com.mob
@@ -12,6 +14,8 @@ namespace com.mob
     {
         public static float StartedAt = -1f, StoppedAt = -1f;
         public static bool IsRecording => StartedAt >= 0 && StoppedAt < StartedAt;
+        static string LastFile => Path.Combine(Application.persistentDataPath, "ShareREC-last.txt");
+        static string Last => File.Exists(LastFile) ? File.ReadAllText(LastFile) : null;
 
         public static void startRecoring()
         {
@@ -22,19 +26,19 @@ namespace com.mob
         public static void stopRecording(FinishedRecordEvent evt)
         {
             Exception ex = IsRecording ? null : new InvalidOperationException("not recording");
-            if (ex == null) StoppedAt = Time.time;
+            if (ex == null) { StoppedAt = Time.time; File.WriteAllText(LastFile, (StoppedAt - StartedAt).ToString("F1")); }
             Debug.Log(ex == null ? "ShareREC: recording stopped, " + (StoppedAt - StartedAt).ToString("F1") + "s long" : "ShareREC: " + ex.Message);
             evt?.Invoke(ex);
         }
 
         public static void playLastRecording()
         {
-            Debug.Log(StoppedAt < 0 ? "ShareREC: no recording to play" : "ShareREC: playing the last recording, " + (StoppedAt - StartedAt).ToString("F1") + "s long");
+            Debug.Log(Last == null ? "ShareREC: no recording to play" : "ShareREC: playing the last recording, " + Last + "s long");
         }
 
         public static void editLastingRecording(string text, Hashtable userData, Action<Exception> closeEvent)
         {
-            Debug.Log(StoppedAt < 0 ? "ShareREC: no recording to edit" : "ShareREC: editing the last recording with the text \"" + text + "\"");
+            Debug.Log(Last == null ? "ShareREC: no recording to edit" : "ShareREC: editing the last recording, " + Last + "s long, with the text \"" + text + "\"");
         }
     }
 }

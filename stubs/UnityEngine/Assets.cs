@@ -154,7 +154,7 @@ namespace UnityEngine
             }
             var nl = v.Split(':');
             float len = nl.Length > 1 ? F(nl[1]) : 1f;
-            if (type == typeof(AnimationClip)) return new AnimationClip(nl[0], len);
+            if (type == typeof(AnimationClip)) return new AnimationClip(nl[0], len) { wrapMode = nl.Length > 2 ? Enum.Parse<WrapMode>(nl[2]) : WrapMode.Default };
             if (type == typeof(AudioClip)) return new AudioClip(nl[0], len);
             if (type == typeof(Material)) return new Material { name = v };
             if (type == typeof(Texture) || type == typeof(Texture2D)) return new Texture2D(2, 2) { name = v };
