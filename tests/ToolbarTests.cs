@@ -52,10 +52,12 @@ namespace Tests
             return t;
         }
 
-        [Fact]
-        public void RecordingCountsHidesTheUiAndStopsWithTheMark()
+        [Theory]
+        [InlineData(1280, 720)]
+        [InlineData(1024, 768)]
+        public void RecordingCountsHidesTheUiAndStopsWithTheMark(int width, int height)
         {
-            using var s = AR();
+            using var s = AR(width, height);
             Assert.Contains("ShareREC: recording started", s.Run("wait 0.2", "tap btn_On_Off", "tap btn_recordVideo", "wait 1.1"));
             Assert.Contains("recordVideoTime(Clone)/time: text \"00:01\"", s.Dump());
             Assert.Null(GameObject.Find("btn_On_Off"));
