@@ -43,7 +43,15 @@ namespace Host
             globle.ClickSound = manager.AddComponent<AudioSource>();
             globle.ClickSound.clip = new AudioClip("click", 0.2f);
             globle.ClickSound.playOnAwake = false;
-            Obj("Locality");
+            // A product built into the app, found before any bundle: 14021 (T14021H), its pictures
+            // NP<i>_14021 as many as TextureCount's children, blank.
+            var local = Obj("14021", Obj("Locality"));
+            var count = Obj("TextureCount", local);
+            for (int i = 0; i < 2; i++)
+            {
+                Obj("t" + i, count);
+                Obj("NP" + i + "_14021", local).AddComponent<MeshRenderer>().sharedMaterial = new Material { name = "np" + i };
+            }
             Obj("CloudRecognition");
             Obj("ConstantTarget");
 

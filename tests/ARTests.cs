@@ -96,11 +96,12 @@ namespace Tests
             Assert.Contains("Exception: FileNotFoundException", s.Run("see 1001", "wait 0.2"));
             Assert.Equal(0, GameObject.Find("1001").transform.childCount);
 
-            var local = new GameObject("14007");
-            local.transform.parent = GameObject.Find("Locality").transform;
-            s.Run("lose", "see 1001", "wait 0.2");
-            Assert.Equal(GameObject.Find("1001").transform, local.transform.parent);
-            Assert.NotNull(local.GetComponent("T14007H"));
+            s.Run("lose", "see 1002", "wait 1.5");
+            var local = GameObject.Find("1002/14021");
+            Assert.NotNull(local.GetComponent("T14021H"));
+            Assert.Equal(1f, GameObject.Find("1002/14021/NP0_14021").renderer.sharedMaterial.color.a, 2);
+            s.Run("lose", "wait 0.2");
+            Assert.Equal(GameObject.Find("Locality").transform, local.transform.parent);
 
             Assert.Contains("no target 9999", s.Run("see 9999"));
             s.Run("see 2002", "wait 0.2");

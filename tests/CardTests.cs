@@ -33,7 +33,7 @@ namespace Tests
             using var s = Card();
             s.Run("tap " + C + "NormalCard/button_face", "wait 0.5");
             var d = s.Dump();
-            Assert.Contains("AlbumCard0/DetailCard/sceneCount: text \"包含 2 个场景:", d);
+            Assert.Contains("AlbumCard0/DetailCard/sceneCount: text \"包含 3 个场景:", d);
             Assert.Contains("containScenes: text \"", d);
             s.Run("tap " + C + "DetailCard/button_back", "wait 0.5");
             Assert.Contains(N + "name", s.Dump());

@@ -23,7 +23,7 @@ namespace Tests
         [InlineData("14001", "H", "14001", true)]
         [InlineData("14007", "14007H", "14007H", false)]
         [InlineData("14012", "14012H", "14012H", false)]
-        [InlineData("14021", "14021H", "14021", true)]
+        [InlineData("14022", "14021H", "14022", true)] // 14021 itself is the AR scene's local product
         public void FadingPicturesMoveOnATapAndStopWithTheMark(string n, string mode, string suffix, bool counted)
         {
             using var s = new AlbumBuilder(n, mode, FadeModel(n, suffix, counted)).Pictures(3).Open();
