@@ -181,13 +181,21 @@ public class Order
     }
 
     /// <summary>
-    /// 清除已下载的文件，相册仍保留注册
+    /// 清除已下载的文件，相册仍保留注册；其他已注册相册也需要的文件保留
     /// </summary>
     public void CleanCache()
     {
+        List<FileStyle> others = new List<FileStyle>();
+        foreach (Order o in GlobleMessage.Orders)
+        {
+            if (o.twoCode != twoCode)
+            {
+                others.AddRange(o.NeededFiles());
+            }
+        }
         foreach (FileStyle f in NeededFiles())
         {
-            if (FileManage.FileExists(f.localPath + f.fileName))
+            if (FileManage.FileExists(f.localPath + f.fileName) && !others.Exists(x => x.localPath == f.localPath && x.fileName == f.fileName))
             {
                 FileManage.DeleteFile(f.localPath + f.fileName);
             }

@@ -91,6 +91,19 @@ namespace Tests
             Assert.Contains(N + "button_start/text: text \"下载\"", d);
             Assert.Contains(N + "cache: text \"0.00 MB\"", d);
             Assert.True(File.Exists(Path.Combine(s.Album, "proFiles", Code, "OrderInfo.xml")));
+
+            // A second album with the same products keeps what it needs when the first is cleaned.
+            Downloaded(s);
+            string src = Path.Combine(s.Album, "proFiles", Code), copy = Path.Combine(s.Album, "proFiles", "0000000100000003");
+            Session.Copy(src, copy);
+            File.WriteAllText(Path.Combine(copy, "OrderInfo.xml"), File.ReadAllText(Path.Combine(src, "OrderInfo.xml"))
+                .Replace("<twoCode>" + Code, "<twoCode>0000000100000003"));
+            s.Restart();
+            s.Run("wait 0.5", "tap " + C + "NormalCard/button_manage", "wait 0.5", "tap button_clean", "wait 0.2", "tap button_OK", "wait 1");
+            d = s.Dump();
+            Assert.Contains("button_start/text: text \"下载\"", d);
+            Assert.Contains("button_start/text: text \"观赏\"", d);
+            Assert.DoesNotContain("cache: text \"0.00 MB\"", d);
         }
 
         [Fact]
