@@ -110,11 +110,12 @@ namespace Host
             ctrl.yincangTf = root.transform;
             ctrl.btn_choiceScene = choice;
             ctrl.button_tolist = back;
-            // The right-hand column: toolsPosCtrl brings it in on a narrow screen.
+            // The right-hand column, in the strip (the screen's right 13 %) that PublicMethod.OnTouchDown
+            // leaves to the UI: toolsPosCtrl brings it in on a narrow screen.
             var column = Obj("toolsPos", root, 0, 0, 0, true, UILayer);
             var toolsPos = column.AddComponent<toolsPosCtrl>();
             toolsPos.posOnWide = new Vector3(UIX, 0, 0);
-            toolsPos.posOnNarrow = new Vector3(UIX - 3, 0, 0);
+            toolsPos.posOnNarrow = new Vector3(UIX - 1.5f, 0, 0);
             ctrl.btn_On_Off = Button("btn_On_Off", column, 7.5f, -4, -0.1f, 1, 1, true, UILayer);
             ctrl.button_more = Button("button_more", column, 7.5f, 2.5f, -0.1f, 1, 1, true, UILayer);
             var tools = ctrl.toolButtonsGo = Obj("tools", column, 0, 0, 0, false, UILayer);

@@ -17,6 +17,7 @@ namespace Tests
         {
             using var s = AR(width, height);
             s.Run("wait 0.2", "tap btn_On_Off");
+            Assert.DoesNotContain("playing sound click", s.Dump()); // a tap on the toolbar is no tap on the scene
             Assert.True(GameObject.Find("toolsPos/tools").activeSelf);
             Assert.Equal(180f, GameObject.Find("btn_On_Off").transform.localEulerAngles.z, 1);
             s.Run("tap btn_On_Off");
