@@ -33,12 +33,14 @@ namespace com.mob
 
         public static void playLastRecording()
         {
-            Debug.Log(Last == null ? "ShareREC: no recording to play" : "ShareREC: playing the last recording, " + Last + "s long");
+            string last = Last;
+            Debug.Log(last == null ? "ShareREC: no recording to play" : "ShareREC: playing the last recording, " + last + "s long");
         }
 
         public static void editLastingRecording(string text, Hashtable userData, Action<Exception> closeEvent)
         {
-            Debug.Log(Last == null ? "ShareREC: no recording to edit" : "ShareREC: editing the last recording, " + Last + "s long, with the text \"" + text + "\"");
+            string last = Last;
+            Debug.Log(last == null ? "ShareREC: no recording to edit" : "ShareREC: editing the last recording, " + last + "s long, with the text \"" + text + "\"");
         }
     }
 }
