@@ -72,25 +72,28 @@ public class ARAboutSign : MonoBehaviour {
 					GameObject.Destroy(ProductObjs[i].GetComponent("T" + CodeMode[i]));
 				}
 				if(ProductObjs[i].GetComponent("FadeTex")) {
+					GameObject.Destroy(ProductObjs[i].GetComponent("FadeTex"));
 				}
 			}
 		}
 	}
 
 	public void deleteIsp(int index) {
+		isp[index] = null;
 		if(ProductObjs[index] != null) {
 			if(ProductObjs[index].GetComponent("T" + CodeMode[index])) {
 				GameObject.Destroy(ProductObjs[index].GetComponent("T" + CodeMode[index]));
 			}
 			if(ProductObjs[index].GetComponent("FadeTex")) {
+				GameObject.Destroy(ProductObjs[index].GetComponent("FadeTex"));
 			}
 		}
 	}
 
 	public void CloneObj(GameObject ImageTargetObj, int index ) {
 		ARGlobleManager.PreIsLoad = true;
-		if (this.bundlesUnit[index].assetBundle != null) {
-			if(this.bundlesUnit[index] != null){
+		if (this.bundlesUnit[index] != null) {
+			if(this.bundlesUnit[index].assetBundle != null){
                 ProductObjs[index] = GameObject.Instantiate(this.bundlesUnit[index].assetBundle.mainAsset) as GameObject;    
 				if(GameObject.Find("initmove") && GameObject.Find("initmove").transform.childCount != 0) {
 					StartMovie(index);
@@ -187,8 +190,10 @@ public class ARAboutSign : MonoBehaviour {
 				bundlesUnit[index].www = null;
 				GC.Collect();
 			}else {
-				bundlesUnit[index].fs.Dispose();
-				bundlesUnit[index].fs.Close();
+				if(bundlesUnit[index].fs != null) {
+					bundlesUnit[index].fs.Dispose();
+					bundlesUnit[index].fs.Close();
+				}
 				bundlesUnit[index].ac = null;
 				bundlesUnit[index].www = null;
 				GC.Collect();

@@ -321,7 +321,7 @@ public class ARGlobleManager : MonoBehaviour
 
                         if (IsDeleteModelSingle)
                         {
-                            if (m_dic[CurSignName].bundlesUnit[Index] != null)
+                            if (m_dic[CurSignName].bundlesUnit[Index].assetBundle != null)
                             {
                                 m_dic[CurSignName].CloneObj(ImageTargetObj, Index);
                                 return;

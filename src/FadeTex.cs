@@ -324,11 +324,11 @@ public class FadeTex : MonoBehaviour
 										sp_TexObjs[i].renderer.sharedMaterial.mainTexture = tex;
 										Color tempColor = new Color(1f,1f ,1f ,1f);//不透明
 										sp_TexObjs[i].renderer.sharedMaterial.color = tempColor;
+								}
 								}else{
 									
 										Debug.LogError(string.Empty + this.TexturePath + loadingImgName + ".png"); }
-									
-								}
+								www.Dispose();
 							
 					}
 				}

@@ -105,8 +105,8 @@ public class T15010H:MonoBehaviour,ISignPersonality
         iTween.Stop();           ///一定 先关
 
         isComplete = false;
-        NP0.GetComponent<Renderer>().material.color = new Color(225, 225, 255, 0);
-        NP1.GetComponent<Renderer>().material.color = new Color(225, 225, 255, 0);
+        NP0.GetComponent<Renderer>().material.color = new Color32(225, 225, 255, 0);
+        NP1.GetComponent<Renderer>().material.color = new Color32(225, 225, 255, 0);
         firstMat.SetFloat("_BlendValue", 0f);
         nextMat.SetFloat("_BlendValue", 0f);
     }

@@ -97,6 +97,8 @@ public class T15038E : MonoBehaviour, ISignPersonality {
                         allCtrl[3].PlayAnimation("dj_2_1");
                         break;
                     }
+                    if (i < allCtrl[3].l_sColliderObjName.Count - 1)
+                        continue;
                     allCtrl[3].PlayAnimationImmediate("hd_1_0", false);
                     allCtrl[3].PlayAnimation("dj_0");
                 }  

@@ -43,8 +43,8 @@ public class TH : MonoBehaviour,ISignPersonality
         CirculationSource = gameObject.GetComponents<AudioSource>();
         for (int j = 0; j < CirculationSource.Length; j++)
         {
-            CirculationSource[0].loop = true;
-            CirculationSource[0].Play();
+            CirculationSource[j].loop = true;
+            CirculationSource[j].Play();
         }
     }
     public void DisappearModel()

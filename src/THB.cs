@@ -31,6 +31,7 @@ public class THB : MonoBehaviour,ISignPersonality
                 index++;
             }
         }
+        System.Array.Resize(ref allCtrl, index);
     }
     public void Free()
     {

@@ -31,7 +31,7 @@ public class THM : MonoBehaviour, ISignPersonality
         {
             if (transform.GetChild(0).GetChild(i).gameObject.name.Contains("AK_MFZP"))
             {
-                controls.Add(transform.GetChild(0).GetChild(i).gameObject.AddComponent<GetModelCompent>());
+                controls.Add(PublicMethod.getAnimationControl(transform.GetChild(0).GetChild(i).gameObject));
             }
         }
         for (int i = 0; i < transform.GetChild(0).FindChild("guodu").childCount; i++)//转圈

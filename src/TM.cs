@@ -40,7 +40,7 @@ public class TM : MonoBehaviour, ISignPersonality {
         this.productName = productName;
         Init();
 
-		if(FileManage.FileExists(ARGlobleManager.TexturePath + orderlistid + "/" +movieName[movieIndex]))
+		if(FileManage.FileExists(ARGlobleManager.TexturePath + orderlistid + "/" +movieName[0]))
 		{
 	        if(GameObject.Find(productName).transform.FindChild(productName).gameObject.GetComponent<VideoPlaybackBehaviour>() == null)
 	        {
@@ -85,7 +85,8 @@ public class TM : MonoBehaviour, ISignPersonality {
     {
 		Debug.Log("aaaa");
 		video = gameObject.GetComponentInChildren<VideoPlaybackBehaviour>();
-		video.PauseVideo();
+		if(video != null)
+			video.PauseVideo();
 		
        		 for(int i=0;i<circulationAnimation.Length;i++)
        		  {
@@ -125,7 +126,7 @@ public class TM : MonoBehaviour, ISignPersonality {
 				movieIndex = 0;
 			}
 
-			if(FileManage.FileExists(ARGlobleManager.TexturePath + orderlistid + "/" + movieName[movieIndex]))
+			if(video != null && FileManage.FileExists(ARGlobleManager.TexturePath + orderlistid + "/" + movieName[movieIndex]))
 			{
 				video.ReloadPlay(ARGlobleManager.TexturePath + orderlistid + "/" +movieName[movieIndex], false);
 

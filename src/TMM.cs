@@ -92,7 +92,8 @@ public class TMM : MonoBehaviour,ISignPersonality
 
 		Debug.Log("aaaa");
 		video = gameObject.GetComponentInChildren<VideoPlaybackBehaviour>();
-		video.PauseVideo();
+		if (video != null)
+			video.PauseVideo();
         for (int i = 0; i < circulationAnimation.Length; i++)
         {
             circulationAnimation[i].Stop();

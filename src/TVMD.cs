@@ -36,7 +36,7 @@ public class TVMD : MonoBehaviour, ISignPersonality {
 		this.orderlistid = orderlistid;
 		this.productName = productName;
 		Init ();
-		if (FileManage.FileExists(ARGlobleManager.TexturePath + orderlistid + "/" + movieName[movieIndex])) {
+		if (FileManage.FileExists(ARGlobleManager.TexturePath + orderlistid + "/" + movieName[0])) {
 			for (int i = 0;i < MoviePlanCount;i++) {
 				if(GameObject.Find(productName).transform.FindChild("Movie" + i).gameObject.GetComponent<VideoPlaybackBehaviour>() == null) {
 				video[i] = GameObject.Find(productName).transform.FindChild("Movie" + i).gameObject.AddComponent<VideoPlaybackBehaviour>();
@@ -47,10 +47,10 @@ public class TVMD : MonoBehaviour, ISignPersonality {
 
 				if(video[i] != null) {
 					movieIndex = 0;
-					video[0].m_isLoopPlay = true;
-					video[0].isScaleToFitTargetSize = false;
+					video[i].m_isLoopPlay = true;
+					video[i].isScaleToFitTargetSize = false;
 					Debug.Log ("play");
-					video[0].ReloadPlay(ARGlobleManager.TexturePath + orderlistid + "/" + movieName[movieIndex], false);
+					video[i].ReloadPlay(ARGlobleManager.TexturePath + orderlistid + "/" + movieName[movieIndex], false);
 				}
 			}
 		}
@@ -75,7 +75,7 @@ public class TVMD : MonoBehaviour, ISignPersonality {
 	public void DisappearModel () {
 		UnityEngine.Debug.Log("aaaa");
 		for(int i = 0;i < MoviePlanCount;i ++) {
-			video[i].PauseVideo();
+			if (video[i] != null) video[i].PauseVideo();
 		}
 	
 		for(int i = 0;i < circulationAnimation.Length;i++){
@@ -111,7 +111,7 @@ public class TVMD : MonoBehaviour, ISignPersonality {
 			if(planeIndex > MoviePlanCount - 1) {
 				planeIndex = 0;
 			}
-			if (FileManage.FileExists(ARGlobleManager.TexturePath + orderlistid + "/" + movieName[movieIndex])) {
+			if (video[planeIndex] != null && FileManage.FileExists(ARGlobleManager.TexturePath + orderlistid + "/" + movieName[movieIndex])) {
 				video[planeIndex].ReloadPlay(ARGlobleManager.TexturePath + orderlistid + "/" + movieName[movieIndex], false);
 			}
 			fade.ToFade();

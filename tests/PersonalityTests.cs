@@ -13,7 +13,7 @@ namespace Tests
 
         // Three pictures NP<i>_<suffix>, each with a child, a looping sound and an animation.
         static string FadeModel(string n, string suffix, bool counted) =>
-            $"{n} | AudioSource clip=bgm:6 playOnAwake=false\n" +
+            $"{n} | AudioSource clip=bgm:6 playOnAwake=false | AudioSource clip=birds:6 playOnAwake=false\n" +
             (counted ? $"{n}/TextureCount\n{n}/TextureCount/t0\n{n}/TextureCount/t1\n{n}/TextureCount/t2\n" : "") +
             string.Concat(Enumerable.Range(0, 3).Select(i =>
                 $"{n}/NP{i}_{suffix} | MeshRenderer sharedMaterial=np{i}\n{n}/NP{i}_{suffix}/NP{i}_1_x | MeshRenderer sharedMaterial=np{i}c\n")) +
@@ -34,6 +34,7 @@ namespace Tests
             Assert.Equal(0f, Mat(np1).color.a, 2);
             Assert.Equal(4, Mat(np0).mainTexture.width);
             Assert.True(Playing(s, "playing sound bgm"), s.Dump());
+            Assert.Equal(mode == "H", Playing(s, "playing sound birds (loop)"));
             Assert.True(Playing(s, "playing clip dj_0"), s.Dump());
             s.Tap();
             s.Run("wait 1.2");
@@ -78,8 +79,10 @@ namespace Tests
             const string n = "16002";
             var b = new AlbumBuilder(n, "HB", $"{n}\n{n}/model\n{n}/model/g\n" +
                 $"{n}/model/g/a | Transform localPosition=3,0,0 | Animation clips=cc_0:1,dj_0:1\n{n}/model/g/a/a_body | BoxCollider size=1,1,1\n" +
-                $"{n}/model/g/b | Animation clips=cc_0:1,dj_0:1\n{n}/model/g/b/b_body | BoxCollider size=1,1,1\n" + Pics(n, n, 2)).Pictures(2);
+                $"{n}/model/g/b | Animation clips=cc_0:1,dj_0:1\n{n}/model/g/b/b_body | BoxCollider size=1,1,1\n" +
+                $"{n}/model/extra | Animation clips=cc_0:1\n" + Pics(n, n, 2)).Pictures(2);
             using var s = b.Open();
+            Assert.DoesNotContain("Exception", s.Run("press 100 100", "release 100 100"));
             Assert.Equal("cc_0", Clip(s, n + "(Clone)/model/g/b"));
             s.Run("wait 1.2");
             Assert.Equal("dj_0", Clip(s, n + "(Clone)/model/g/a"));
@@ -155,6 +158,7 @@ namespace Tests
             s.Run("lose", "wait 0.2");
             Assert.DoesNotContain("playing clip", s.Dump());
             Assert.Equal(0f, tm1().GetFloat("_BlendValue"));
+            Assert.DoesNotContain("Object reference", s.Run("see 1001", "wait 0.5", "lose"));
         }
 
         [Fact]
@@ -208,7 +212,7 @@ namespace Tests
                 string.Format(n + planes, n) + "\n" + string.Concat(Enumerable.Range(0, 2).Select(i => $"{n}/NP{i}_{n} | MeshRenderer sharedMaterial=np{i}\n"))).Pictures(2);
             for (int i = 0; i < (n == "14002" ? 4 : 2); i++) (n == "14002" ? b.Own : b.Pro)[$"{n}_{i}.mp4"] = AlbumBuilder.Mp4(640, 360, 5);
             using var s = b.Open();
-            Assert.Equal(n + "_0.mp4", Films());
+            Assert.Equal(mode == "VMD" ? $"{n}_0.mp4,{n}_0.mp4" : n + "_0.mp4", Films());
             Assert.Contains(n == "14002" ? "/commodityFiles/14002/14002_0.mp4 PLAYING" : "/proFiles/" + AlbumBuilder.Two + "/301/18001_0.mp4 PLAYING", s.Dump());
             Assert.Contains("playing sound bgm", s.Dump());
             s.Run("wait 1.2");
@@ -220,6 +224,23 @@ namespace Tests
             Assert.Equal(1f, Mat($"{n}(Clone)/NP1_{n}").color.a, 2);
             s.Run("lose", "wait 0.2");
             Assert.Equal("", Films());
+            Assert.DoesNotContain("playing sound", s.Dump());
+        }
+
+        [Theory]
+        [InlineData("M", "/individuation", "/{0}\n{0}/{0}/{0} | MeshRenderer")]
+        [InlineData("VMD", "/individuation", "/MovieCount\n{0}/MovieCount/p0\n{0}/MovieCount/p1\n{0}/{0}\n{0}/{0}/Movie0 | MeshRenderer\n{0}/{0}/Movie1 | MeshRenderer")]
+        [InlineData("MM", "", "/{0} | MeshRenderer")]
+        public void AModelWithoutItsFirstFilmTakesATapAndStopsWithTheMark(string mode, string count, string planes)
+        {
+            const string n = "18001";
+            var b = new AlbumBuilder(n, mode, $"{n} | AudioSource clip=bgm:6 playOnAwake=false\n" + (count == "" ? "" : $"{n}{count}\n{n}{count}/t0\n{n}{count}/t1\n") +
+                string.Format(n + planes, n) + "\n");
+            b.Pro[n + "_1.mp4"] = AlbumBuilder.Mp4(640, 360, 5);
+            using var s = b.Open();
+            Assert.Equal("", Films());
+            Assert.DoesNotContain("Exception", s.Tap());
+            s.Run("lose", "wait 0.2");
             Assert.DoesNotContain("playing sound", s.Dump());
         }
 

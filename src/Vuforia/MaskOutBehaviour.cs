@@ -20,7 +20,7 @@ namespace Vuforia
                 Renderer rendererComponent = GetComponent<Renderer>();
 
                 // material is replaced with sharedMaterials.
-                int numOfSharedMaterials = rendererComponent.materials.Length;
+                int numOfSharedMaterials = rendererComponent.sharedMaterials.Length;
                 // With one slot, only sharedMaterial is set. With three slots, the else branch
                 // builds the array [mask, mask, mask], so the slot count stays the same.
                 if(numOfSharedMaterials==1) { 
