@@ -288,9 +288,9 @@ public class AlbumCard : MonoBehaviour {
 		yield return www;
 		if(www.isDone){
 			faceMR.material.mainTexture =  www.texture;
-			faceMR2.material.mainTexture =  www.texture;			
-			faceMR3.material.mainTexture =  www.texture;
-			faceMR4.material.mainTexture =  www.texture;
+			faceMR2.material.mainTexture =  faceMR.material.mainTexture;			
+			faceMR3.material.mainTexture =  faceMR.material.mainTexture;
+			faceMR4.material.mainTexture =  faceMR.material.mainTexture;
 		}
 		www = null;
 	}

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 public class AlbumCardsCtrl : MonoBehaviour
 {
@@ -85,7 +86,7 @@ public class AlbumCardsCtrl : MonoBehaviour
 	public void ScanQRCodeBack(){									//在处理扫码返回内容为注册二维码后的流程方法
 		string _code = AlbumCardsCtrl.s_Code;						//截取扫码反馈数据集合中单独的二维码
 		CreatPaths();												//刷新文件路径存放的文件夹列表
-		foreach(Order item in GlobleMessage.Orders){				//判断相册是否已经注册过
+		foreach(Order item in GlobleMessage.Orders.Concat(GlobleMessage.Shares)){	//判断相册是否已经注册过
 			if(_code == item.twoCode) {
 				Message.getInstance.ShowMsg(string.Empty, "相册列表中已存在该相册，无需再次注册。");
 				return;

@@ -83,6 +83,7 @@ public class Btn_ChoiceScene : MonoBehaviour
 
 				//设置数量标可见
 				icon.SetActive(true);
+				txt_choiceScenes.SetActive(true);
 				
 				//设置数量标内容
 				txt_count.text = sceneCount.ToString();

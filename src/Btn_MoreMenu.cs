@@ -80,7 +80,7 @@ public class Btn_MoreMenu : MonoBehaviour {
 		switch(name)
 		{
 		case "button_more":
-			if(!GlobleMessage.UIEvent)
+			if(!GlobleMessage.UIEvent || AlbumCardsCtrl.isDownloading)
 				return;
 			menuOn = !menuOn;
 			OpenCloseMenu(menuOn);

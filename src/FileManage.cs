@@ -66,12 +66,8 @@ public class FileManage
 		public static string ReadFile(string path){
 				try
 				{
-						StreamReader sr =  new StreamReader(path,Encoding.Default);
-						string content = string.Empty;
-						string line;
-						while((line = sr.ReadLine())!=null){
-				    		content +=line ;
-						}
+						StreamReader sr =  new StreamReader(path,Encoding.UTF8);
+						string content = sr.ReadToEnd();
 						sr.Dispose();
 						return content;
 				}
@@ -147,15 +143,17 @@ public class FileManage
 		/// <summary>  
 		/// 移动文件夹  
 		/// </summary>
-		public static void MoveDirectory(string sourcePath,string destPath)
+		public static bool MoveDirectory(string sourcePath,string destPath)
 		{
 				try
 				{
 						Directory.Move(@sourcePath,@destPath);
+						return true;
 				}
 				catch (Exception e)
 				{
 						GlobleMessage.ShowDebugMessage(e.Message+"            MoveDirectory");
+						return false;
 				}
 		}
 

@@ -228,6 +228,7 @@ public class GlobleMessage
             cMessage.companyLogo = ReadXml.GetElementInnerTextWithName("companyLogo");
             cMessage.email = ReadXml.GetElementInnerTextWithName("email");
             cMessage.balance = Convert.ToSingle(ReadXml.GetElementInnerTextWithName("balance"));
+            companyMessage = cMessage;
 
         }
         else if (GlobleMessage.headResult == "100")
@@ -486,6 +487,7 @@ public class GlobleMessage
 
         writeRegisterIntXml = WebServicesUtils.ExecuteWebServices("002", "GetServicesDateTime", WriteXml.xmlString);
         ReadXml.RWXmlWithxmlString(writeRegisterIntXml); //获取webservices中返回的XML
+        GlobleMessage.WebServiceGetHead();
         if (ReadXml.GetElementInnerTextWithName("head", "result").Equals("1") && Convert.ToInt32(ReadXml.GetElementInnerTextWithName("head", "count")) > 0)
         {
             string DtStr = ReadXml.GetElementInnerTextWithName("body", "DateTime");

@@ -50,7 +50,7 @@ public class ListViewHandle : MonoBehaviour
 	public void touchDown(int pid, GameObject obj){
 		if(!canClick) { return; }									//在AR界面时不可操作
 		if(obj.name.Equals(name)){
-			touchDownPosition = UIEventControl.GetTouchPointPos(pid);
+			touchDownPosition = UIEventControl.GetTouchPointPos(0);
 			originalLocalPosition = transform.GetChild(0).localPosition;
 			lastPosition = UIEventControl.GetTouchPointPos(0);
 			touchOffDis = UIEventControl.GetTouchPointPos(0).x - transform.GetChild(0).localPosition.x;

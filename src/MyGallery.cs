@@ -225,14 +225,14 @@ public class MyGallery : MonoBehaviour
 
     void OnGUI()
     {
+        if (Event.current.type == EventType.MouseDown)
+        {
+            //记录手势开始的位置
+            first = Event.current.mousePosition;
+        }
         //翻页手势判定
         if (currentState == MyGallery.States.listPic)
         {
-            if (Event.current.type == EventType.MouseDown)
-            {
-                //记录手势开始的位置
-                first = Event.current.mousePosition;
-            }
 
             if (Event.current.type == EventType.MouseUp)
             {
@@ -457,6 +457,7 @@ public class MyGallery : MonoBehaviour
                     plane[i].SetActive(true);
                     plane[i].GetComponent<Renderer>().material.mainTexture = www.texture;
                 }
+                www.Dispose();
             }
         }
     }

@@ -158,8 +158,8 @@ public class ReadXml
 	}
 	public static string GetElementInnerTextWithName(string elementname)
 	{
-		// The search starts from the document's first child node.
-		XmlNode firstnode=xmlDoc.FirstChild;
+		// The search starts from the document's root element, past any XML declaration.
+		XmlNode firstnode=xmlDoc.DocumentElement;
 		return GetElementInnerTextWithName(firstnode,elementname);
 	}
 	/// <summary>

@@ -250,6 +250,7 @@ public class UI_Click_Ctrl : MonoBehaviour {
 		yincangTf.localPosition = Vector3.zero;
 		
         byte[] bytes = screenShot.EncodeToJPG();
+        Destroy(screenShot);
         File.WriteAllBytes(filenamePath, bytes);
 		
         string cardPath = "mnt/sdcard/DCIM/Camera/";
@@ -258,7 +259,6 @@ public class UI_Click_Ctrl : MonoBehaviour {
         }
         File.WriteAllBytes(cardPath + filename, bytes);
 		 
-        Destroy(screenShot);
 		msgWindow.ShowMsg(string.Empty, "照片已保存到系统相册");
 	
 	}

@@ -74,6 +74,8 @@ namespace Tests
             using var s = Gallery(10, out _);
             var d1 = s.Dump();
             Assert.Contains("text01: text \"第 1/2 页\"", d1);
+            s.Run("tap pic02", "press 5 360", "release 5 360", "wait 0.5");
+            Assert.Contains("text01: text \"第 1/2 页\"", s.Dump());
             s.Run("swipe 1000 360 300 360", "wait 0.5");
             var d = s.Dump();
             Assert.Contains("text01: text \"第 2/2 页\"", d);
