@@ -198,12 +198,15 @@ namespace Tests
             Assert.DoesNotContain("playing", s.Dump());
         }
 
+        // The film planes of a TM and a TVMD model.
+        const string MPlanes = "/{0}\n{0}/{0}/{0} | MeshRenderer", VmdPlanes = "/MovieCount\n{0}/MovieCount/p0\n{0}/MovieCount/p1\n{0}/{0}\n{0}/{0}/Movie0 | MeshRenderer\n{0}/{0}/Movie1 | MeshRenderer";
+
         // The films that play, by file name.
         static string Films() => string.Join(",", VideoPlayerHelper.Films.Where(f => f.GetStatus() == VideoPlayerHelper.MediaState.PLAYING).Select(f => System.IO.Path.GetFileName(f.Path)));
 
         [Theory]
-        [InlineData("M", "/individuation", "/{0}\n{0}/{0}/{0} | MeshRenderer")]
-        [InlineData("VMD", "/individuation", "/MovieCount\n{0}/MovieCount/p0\n{0}/MovieCount/p1\n{0}/{0}\n{0}/{0}/Movie0 | MeshRenderer\n{0}/{0}/Movie1 | MeshRenderer")]
+        [InlineData("M", "/individuation", MPlanes)]
+        [InlineData("VMD", "/individuation", VmdPlanes)]
         [InlineData("14002", "/TextureCount", "/{0} | MeshRenderer")]
         public void FilmsPlayOnTheModelAndATapPlaysTheNext(string mode, string count, string planes)
         {
@@ -228,8 +231,8 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("M", "/individuation", "/{0}\n{0}/{0}/{0} | MeshRenderer")]
-        [InlineData("VMD", "/individuation", "/MovieCount\n{0}/MovieCount/p0\n{0}/MovieCount/p1\n{0}/{0}\n{0}/{0}/Movie0 | MeshRenderer\n{0}/{0}/Movie1 | MeshRenderer")]
+        [InlineData("M", "/individuation", MPlanes)]
+        [InlineData("VMD", "/individuation", VmdPlanes)]
         [InlineData("MM", "", "/{0} | MeshRenderer")]
         public void AModelWithoutItsFirstFilmTakesATapAndStopsWithTheMark(string mode, string count, string planes)
         {
