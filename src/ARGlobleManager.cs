@@ -346,9 +346,9 @@ public class ARGlobleManager : MonoBehaviour
         }
     }
 
-    public void multiObjOperate(int preindex)
+    public void multiObjOperate(int newIndex)
     {
-        if (preindex == Index)
+        if (newIndex == Index)
         {
             return;
         }
@@ -372,7 +372,7 @@ public class ARGlobleManager : MonoBehaviour
         {
             m_dic[CurSignName].deleteBundle(Index);
         }
-        Index = preindex;
+        Index = newIndex;
         if (m_dic[CurSignName].bundlesUnit[Index].assetBundle == null && m_dic[CurSignName].ProductObjs[Index] == null)
         {
             LoadAssetBundle(PathURL + m_dic[CurSignName].ProductNumber[Index] + "/" + m_dic[CurSignName].ProductNumber[Index] + ExtensionsName, m_ImageTargetObj);
@@ -386,10 +386,10 @@ public class ARGlobleManager : MonoBehaviour
         }
     }
 
-    private IEnumerator WaitCloneObj(float time, int index_1)
+    private IEnumerator WaitCloneObj(float time, int index)
     {
         yield return new WaitForSeconds(time);
-        m_dic[CurSignName].CloneObj(m_ImageTargetObj, index_1);
+        m_dic[CurSignName].CloneObj(m_ImageTargetObj, index);
     }
 
     private void multiObjChanger(int _preindex)

@@ -48,7 +48,7 @@ public class AlbumCard : MonoBehaviour {
 			}
 			if(btnstate == BtnState.Checking){
 				int totalCount = lostFile.Count;
-				int completedCount = System.Convert.ToInt32(AndroidCallback.num);
+				int completedCount = System.Convert.ToInt32(AndroidCallback.filesNum);
 				if(totalCount !=0){
 					float curProgress = (float)completedCount / totalCount;
 					UpdateDownloadBar2(curProgress);
@@ -494,11 +494,11 @@ public class AlbumCard : MonoBehaviour {
 	}
 	
 	void RegistClickButtonFuc(bool isReg){
-		ListViewHandle letest = GameObject.Find("ListViewHandle").GetComponent<ListViewHandle>();
+		ListViewHandle listView = GameObject.Find("ListViewHandle").GetComponent<ListViewHandle>();
 		if(isReg)
-			letest.sendEventMessage += this.ClickButton;
+			listView.sendEventMessage += this.ClickButton;
 		else
-			letest.sendEventMessage -= this.ClickButton;
+			listView.sendEventMessage -= this.ClickButton;
 	}
 	
 	IEnumerator ScrollSceneText(){

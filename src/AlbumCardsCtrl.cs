@@ -92,11 +92,11 @@ public class AlbumCardsCtrl : MonoBehaviour
 				return;
 			}
 		}
-		Order _checker;
+		Order _order;
 		if (_code.StartsWith ("00000001")) {//判断是否为【常规订单】
-			_checker = GlobleMessage.queryOrderForCustomer (_code, GlobleMessage.deviceCode);
+			_order = GlobleMessage.queryOrderForCustomer (_code, GlobleMessage.deviceCode);
 		} else if (_code.StartsWith ("00000002")) {//判断是否为【分享订单】
-			_checker = GlobleMessage.queryOrderForCustomerShare (_code, GlobleMessage.deviceCode);
+			_order = GlobleMessage.queryOrderForCustomerShare (_code, GlobleMessage.deviceCode);
 		} else {
 			if (_code == string.Empty) {
 				return;
@@ -104,12 +104,12 @@ public class AlbumCardsCtrl : MonoBehaviour
 			Message.getInstance.ShowMsg (string.Empty, "注册二维码错误。");
 			return;
 		}
-		if (_checker != null) {										//如果查询的订单内容存在
-			if(_checker.stateFlag < 6){
+		if (_order != null) {										//如果查询的订单内容存在
+			if(_order.stateFlag < 6){
 				Message.getInstance.ShowMsg(string.Empty, "订单尚未完成生产，请稍候再试。");
 				return;
 			}
-			_checker.WriteOrderInfoToXml (GlobleMessage.proFilePath + _code + "/");	
+			_order.WriteOrderInfoToXml (GlobleMessage.proFilePath + _code + "/");	
 		} else {													//如果订单内容不存在
             Message.getInstance.ShowMsg("Order Error!", "网络错误，请稍后再试。");
 			return;
@@ -130,9 +130,9 @@ public class AlbumCardsCtrl : MonoBehaviour
 	}
 	
 	private void CleanSendEvent(){
-		ListViewHandle _seed = GameObject.Find("ListViewHandle").GetComponent<ListViewHandle>();
-		if (_seed.sendEventMessage != null) {						//每次刷新列表时先清除原来的
-			_seed.sendEventMessage = null;
+		ListViewHandle _listview = GameObject.Find("ListViewHandle").GetComponent<ListViewHandle>();
+		if (_listview.sendEventMessage != null) {						//每次刷新列表时先清除原来的
+			_listview.sendEventMessage = null;
 		}
 	}
 	

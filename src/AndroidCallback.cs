@@ -5,7 +5,7 @@ public class AndroidCallback : MonoBehaviour {
 	
 	public static long totalSize = 0;
 	public static long curDownloadSize = 0;
-	public static string num;
+	public static string filesNum;
 	
 	private double totalSize_;
 	private double curDownloadSize_;
@@ -24,7 +24,7 @@ public class AndroidCallback : MonoBehaviour {
 	}
 	
 	public void SetFilesNum(string str){
-		num = str;
+		filesNum = str;
 	}
 	
 	private void ResetBack() {

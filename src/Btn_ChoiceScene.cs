@@ -93,10 +93,10 @@ public class Btn_ChoiceScene : MonoBehaviour
 
 				// Old cells are destroyed first so that cells from a previously scanned card are
 				// not kept beside the new list.
-				GameObject[] fb = GameObject.FindGameObjectsWithTag("SceneListCell");
-				foreach(GameObject f in fb)
+				GameObject[] oldCells = GameObject.FindGameObjectsWithTag("SceneListCell");
+				foreach(GameObject cell in oldCells)
 				{
-					Destroy(f);
+					Destroy(cell);
 				}
 
 

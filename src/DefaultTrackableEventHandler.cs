@@ -19,7 +19,7 @@ public class DefaultTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
 	/// Stays empty until the first found event, so a lost event that comes before it passes an
 	/// empty name to the manager.
 	/// </summary>
-	string ProductName = string.Empty;
+	string SignName = string.Empty;
 
 	#endregion // PRIVATE_MEMBER_VARIABLES
 
@@ -65,8 +65,8 @@ public class DefaultTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
 	void OnTrackingFound()
 	{
 		// Kept in a field so that OnTrackingLost reports the same name that was found.
-		ProductName = mTrackableBehaviour.TrackableName;
-		ArGlobleManager.OnTrackingFound(ProductName, this.gameObject);
+		SignName = mTrackableBehaviour.TrackableName;
+		ArGlobleManager.OnTrackingFound(SignName, this.gameObject);
 
 		// Passing true also collects components on inactive children.
 		Renderer[] rendererComponents = GetComponentsInChildren<Renderer>(true);
@@ -106,7 +106,7 @@ public class DefaultTrackableEventHandler : MonoBehaviour, ITrackableEventHandle
 
 		// The manager is told after the content is hidden, while on found it is told before the
 		// content is enabled.
-		ArGlobleManager.OnTrackingLost(ProductName, this.gameObject);
+		ArGlobleManager.OnTrackingLost(SignName, this.gameObject);
 	}
 
 	#endregion // PRIVATE_METHODS

@@ -66,17 +66,17 @@ public class FadeTex : MonoBehaviour
 		
 		string [] splitstrs = sGameObjName.Split ('_');
 		
-		int [] Index = new int[splitstrs.Length - 1]; 
+		int [] childIndices = new int[splitstrs.Length - 1]; 
 		
 		for (int i = 0; i < splitstrs.Length - 1; i++) {
 			
-			Index [i] = int.Parse (splitstrs [i + 1]);
+			childIndices [i] = int.Parse (splitstrs [i + 1]);
 			
 		}
 		
 		if (splitstrs [0].Equals ("SP")) {
 				
-				GameObject temp = SearchAppointObject (Index).gameObject;
+				GameObject temp = SearchAppointObject (childIndices).gameObject;
 				
 				sp_TexObjs.Add (temp);
 				

@@ -15,7 +15,7 @@ public class MyGallery : MonoBehaviour
     public static string backSceneName; 
 
     private List<string> list_paths= new List<string>(); //总图片路径集合
-    private string[] tex = { "当前相册没有照片!", "点击选中希望删除的照片,再次按下“删除”按钮可将其删除.",
+    private string[] tips = { "当前相册没有照片!", "点击选中希望删除的照片,再次按下“删除”按钮可将其删除.",
                                 "正在删除,请稍候...", "正在加载,请稍候...", "选中希望分享的一张照片，再次按下“分享”按钮即可."};
     List<int> delPics = new List<int>();            //记录需要删除的图片index
     private int pageCurrentNum = 1;                     //当前页码
@@ -278,7 +278,7 @@ public class MyGallery : MonoBehaviour
                 {
                     plane[i].transform.localScale -= new Vector3(0.03f, 0.0f, 0.03f);
                 }
-                text01.text = tex[1];
+                text01.text = tips[1];
             }
 
             else if (currentState == States.listPic)
@@ -302,7 +302,7 @@ public class MyGallery : MonoBehaviour
                 {
                     //删除照片
                     int realIndex = (pageCurrentNum - 1) * picsPerPage+i;
-                    FileInfo fileInfo = new FileInfo(list_paths[realIndex].ToString());
+                    FileInfo fileInfo = new FileInfo(list_paths[realIndex]);
                     fileInfo.Delete();
 
                     //关闭当前的删除标志
@@ -350,7 +350,7 @@ public class MyGallery : MonoBehaviour
                 {
                     plane[i].transform.localScale -= new Vector3(0.03f, 0.0f, 0.03f);
                 }
-                text01.text = tex[4];
+                text01.text = tips[4];
             }
 
             else if (currentState == States.listPic)
@@ -367,8 +367,8 @@ public class MyGallery : MonoBehaviour
                 DebugScript.debug("Share Image to");
                 
                 //获取路径
-                int realIndex = (pageCurrentNum - 1) * picsPerPage +System.Convert.ToInt16(delPics[0]);
-                string path = list_paths[realIndex].ToString();
+                int realIndex = (pageCurrentNum - 1) * picsPerPage +delPics[0];
+                string path = list_paths[realIndex];
 
                 //一次只能分享一张照片
                 delPics.Clear();
@@ -381,12 +381,12 @@ public class MyGallery : MonoBehaviour
                 //更新当选页码
                 FreshPageNumShow();
 
-                Hashtable hashtable = new Hashtable();
-                hashtable["path"] = path;  
-                hashtable["title"] = "AR魔法相册";  
-                hashtable["description"] = "——AR学校";  
-                hashtable["url"] = "http://ar.example/web/amazingimageController/index";  
-                UnityCallAndroid.ShareImage(hashtable,this.gameObject.name);
+                Hashtable shareInfo = new Hashtable();
+                shareInfo["path"] = path;  
+                shareInfo["title"] = "AR魔法相册";  
+                shareInfo["description"] = "——AR学校";  
+                shareInfo["url"] = "http://ar.example/web/amazingimageController/index";  
+                UnityCallAndroid.ShareImage(shareInfo,this.gameObject.name);
 
             }
         }
@@ -403,18 +403,18 @@ public class MyGallery : MonoBehaviour
     /// <returns>文件列表</returns>
     private List<string> GetFilesPaths(string picPath)
     {
-         List<string> list_paths = new List<string>();
+         List<string> paths = new List<string>();
         if (System.IO.Directory.Exists(picPath))
         {
-            string[] dirt = System.IO.Directory.GetFiles(picPath, "*.jpg");
-            System.Array.Sort(dirt, System.StringComparer.Ordinal);
-            for (int i = 0; i < dirt.Length; i++)
+            string[] files = System.IO.Directory.GetFiles(picPath, "*.jpg");
+            System.Array.Sort(files, System.StringComparer.Ordinal);
+            for (int i = 0; i < files.Length; i++)
             {
-                list_paths.Add(dirt[i]);
+                paths.Add(files[i]);
             }
 
         }
-        return list_paths;
+        return paths;
     }
 
     /// <summary>
@@ -482,7 +482,7 @@ public class MyGallery : MonoBehaviour
         text01.text = "第 "+pageCurrentNum+"/" +pageMaxNum+" 页";
         if (pageMaxNum == 0)
         {
-            text01.text = tex[0];
+            text01.text = tips[0];
         }
     }
 
@@ -561,15 +561,15 @@ public class MyGallery : MonoBehaviour
     /// </summary>
     private void SaveImagesToAlbum()
     {
-        foreach (object obj in list_paths)
+        foreach (string path in list_paths)
         {
-            FileInfo fileInfo = new FileInfo(obj.ToString());
+            FileInfo fileInfo = new FileInfo(path);
             string fileName = fileInfo.Name;
 
             //拷贝
-            if (FileManage.FileExists(obj.ToString()))
+            if (FileManage.FileExists(path))
             {
-                UnityCallAndroid.CopyPicToDCIM(obj.ToString(), fileName);
+                UnityCallAndroid.CopyPicToDCIM(path, fileName);
             }
         }
     }

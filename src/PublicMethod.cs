@@ -65,11 +65,11 @@ public class PublicMethod : MonoBehaviour {
         }
 
         if (Input.GetMouseButtonUp (0) && ClickDisTime < 0.3f) {
-            Ray m_ray = GameObject.Find("ARCamera").transform.GetChild(0).camera.ScreenPointToRay(Input.mousePosition);
-            RaycastHit hit1;
-            if(Physics.Raycast(m_ray, out hit1))
+            Ray ray = GameObject.Find("ARCamera").transform.GetChild(0).camera.ScreenPointToRay(Input.mousePosition);
+            RaycastHit hit;
+            if(Physics.Raycast(ray, out hit))
             {
-                if (hit1.transform.name == hitName)
+                if (hit.transform.name == hitName)
                 {
                     return true;
                 }

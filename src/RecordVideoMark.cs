@@ -29,13 +29,13 @@ public class RecordVideoMark : MonoBehaviour {
 	}
 
 	IEnumerator RunTime() {
-		float temp = 0;
+		float elapsed = 0;
 		int minute = 0;
 		int second = 0;
 		while (true) {
-			temp += Time.deltaTime;
-			second = (int)temp % 60;
-			minute = (int)temp / 60;
+			elapsed += Time.deltaTime;
+			second = (int)elapsed % 60;
+			minute = (int)elapsed / 60;
 			timeText.text = minute.ToString("D2")+":"+second.ToString("D2");
 			yield return new WaitForEndOfFrame();
 		}

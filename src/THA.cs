@@ -11,7 +11,7 @@ public class THA : MonoBehaviour, ISignPersonality
     string productName;
     FadeTex fade;
 	
-	bool isbool;
+	bool hasFaded;
     
     public void Init()
     {
@@ -86,10 +86,10 @@ public class THA : MonoBehaviour, ISignPersonality
 				
 				if(transform.FindChild("fade"))
 				{
-					if(!isbool)
+					if(!hasFaded)
 					{
 						fade.ToFade();
-						isbool = true;
+						hasFaded = true;
 					}
 					else
 					{
@@ -104,6 +104,6 @@ public class THA : MonoBehaviour, ISignPersonality
 	{
 		yield return new WaitForSeconds(3f);
 		fade.ToFade();
-		isbool = false;
+		hasFaded = false;
 	}
 }

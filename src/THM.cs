@@ -11,7 +11,7 @@ public class THM : MonoBehaviour, ISignPersonality
     string productName;
     FadeTex fade;
 	
-	bool isbool;
+	bool hasFaded;
 	AudioSource rotationAudio;
 
     bool isFound;

@@ -152,9 +152,9 @@ public class TMM : MonoBehaviour,ISignPersonality
 			{
 				setInitScale();
 			}
-			VideoPlaybackBehaviour vickey = gameObject.GetComponentInChildren<VideoPlaybackBehaviour>();
-			print("viedo  "+vickey);
-			if(vickey != null)
+			VideoPlaybackBehaviour videoBehaviour = gameObject.GetComponentInChildren<VideoPlaybackBehaviour>();
+			print("viedo  "+videoBehaviour);
+			if(videoBehaviour != null)
 			{
                 print(movieName[movieIndex]);
 			}

@@ -23,7 +23,7 @@ public class TQJ : MonoBehaviour, ISignPersonality
 
     string TexturePath;
 	
-	public Transform  oldPos;
+	public Transform  oldParent;
     private int scale_y;
 
     float hscale;
@@ -69,7 +69,7 @@ public class TQJ : MonoBehaviour, ISignPersonality
         Vector3 p2 = (cam.ViewportToWorldPoint(new Vector3(0, 1, 8.6f)));
         hscale = Vector3.Distance(p1, p2) * 0.1f;
 
-        oldPos = transform.parent;
+        oldParent = transform.parent;
 		print(transform.parent.name);
 
         InitPos = transform.localPosition;
@@ -120,7 +120,7 @@ public class TQJ : MonoBehaviour, ISignPersonality
 
     void setInitScale()
     {
-        gameObject.transform.parent = oldPos;
+        gameObject.transform.parent = oldParent;
         gameObject.transform.localPosition = Vector3.zero;
         gameObject.transform.localEulerAngles = InitRot;
         gameObject.transform.localScale =new Vector3(0.1f * video.aspect * aspect, 0.1f * aspect,0.1f );

@@ -111,19 +111,19 @@ class WriteXml
         int firstIndex = xmlString.IndexOf("<" + element);
         string tmpstr1 = xmlString.Substring(0, firstIndex);
 
-        string tmpstrn = xmlString.Remove(0, firstIndex);
+        string fromElement = xmlString.Remove(0, firstIndex);
         // The name is matched as plain text, so the first occurrence after "<element" is used even
         // if it is part of a longer name or a value.
-        int tmpecond = tmpstrn.IndexOf(attbiuteName);
-        string tmpstr2 = tmpstrn.Substring(tmpecond, tmpstrn.Length - tmpecond);
+        int nameIndex = fromElement.IndexOf(attbiuteName);
+        string fromName = fromElement.Substring(nameIndex, fromElement.Length - nameIndex);
         //新首节点的属性值
-        int tmpthird = tmpstr2.IndexOf("\"");
-        string first = xmlString.Substring(0, firstIndex + tmpecond + tmpthird + 1);
+        int quoteIndex = fromName.IndexOf("\"");
+        string first = xmlString.Substring(0, firstIndex + nameIndex + quoteIndex + 1);
 
         //获取老节点的属性值
-        string tmpstr3 = tmpstr2.Substring(tmpthird + 1, tmpstr2.Length - tmpthird - 1);
-        int tmpFourIndex = tmpstr3.IndexOf("\"");
-        string last = tmpstr3.Substring(tmpFourIndex, tmpstr3.Length - tmpFourIndex);
+        string afterQuote = fromName.Substring(quoteIndex + 1, fromName.Length - quoteIndex - 1);
+        int closeQuoteIndex = afterQuote.IndexOf("\"");
+        string last = afterQuote.Substring(closeQuoteIndex, afterQuote.Length - closeQuoteIndex);
 
         xmlString = first + attbiuteValue + last;
 
@@ -140,41 +140,41 @@ class WriteXml
         int firstIndex = xmlString.IndexOf("<" + element);
         string tmpstr1 = xmlString.Substring(0, firstIndex);
 
-        string tmpstrn = xmlString.Remove(0, firstIndex);
-        int tmpecond = tmpstrn.IndexOf(attbiuteName);
-        string tmpstr2 = tmpstrn.Substring(tmpecond, tmpstrn.Length - tmpecond);
+        string fromElement = xmlString.Remove(0, firstIndex);
+        int nameIndex = fromElement.IndexOf(attbiuteName);
+        string fromName = fromElement.Substring(nameIndex, fromElement.Length - nameIndex);
         //新首节点的属性值
-        int tmpthird = tmpstr2.IndexOf("=");
-        string first = xmlString.Substring(0, firstIndex + tmpecond + tmpthird + 1);
+        int equalsIndex = fromName.IndexOf("=");
+        string first = xmlString.Substring(0, firstIndex + nameIndex + equalsIndex + 1);
 
         //获取老节点的属性值
-        string tmpstr3 = tmpstr2.Substring(tmpthird + 1, tmpstr2.Length - tmpthird - 1);
+        string afterEquals = fromName.Substring(equalsIndex + 1, fromName.Length - equalsIndex - 1);
 
         //最后保留的内容
         string last = string.Empty;
-        int tmpFourIndex = tmpstr3.IndexOf(" ");
-        int lastIndex = tmpstr3.IndexOf(">");
+        int spaceIndex = afterEquals.IndexOf(" ");
+        int closeIndex = afterEquals.IndexOf(">");
 
         // These tests pick whichever of space and '>' comes first, or the only one found; if
         // neither exists, xmlString is left unchanged.
-        if (tmpFourIndex < lastIndex && tmpFourIndex > -1)
+        if (spaceIndex < closeIndex && spaceIndex > -1)
         {
-            last = tmpstr3.Substring(tmpFourIndex, tmpstr3.Length - tmpFourIndex);
+            last = afterEquals.Substring(spaceIndex, afterEquals.Length - spaceIndex);
             xmlString = first + attbiuteValue + last;
         }
-        if (tmpFourIndex > lastIndex && lastIndex > -1)
+        if (spaceIndex > closeIndex && closeIndex > -1)
         {
-            last = tmpstr3.Substring(lastIndex, tmpstr3.Length - lastIndex);
+            last = afterEquals.Substring(closeIndex, afterEquals.Length - closeIndex);
             xmlString = first + attbiuteValue + last;
         }
-        if (tmpFourIndex == -1 && lastIndex != -1)
+        if (spaceIndex == -1 && closeIndex != -1)
         {
-            last = tmpstr3.Substring(lastIndex, tmpstr3.Length - lastIndex);
+            last = afterEquals.Substring(closeIndex, afterEquals.Length - closeIndex);
             xmlString = first + attbiuteValue + last;
         }
-        if (lastIndex == -1 && tmpFourIndex != -1)
+        if (closeIndex == -1 && spaceIndex != -1)
         {
-            last = tmpstr3.Substring(tmpFourIndex, tmpstr3.Length - tmpFourIndex);
+            last = afterEquals.Substring(spaceIndex, afterEquals.Length - spaceIndex);
             xmlString = first + attbiuteValue + last;
         }
 
