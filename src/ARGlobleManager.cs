@@ -167,8 +167,7 @@ public class ARGlobleManager : MonoBehaviour
 
     public static void CreatARSign(string SignName, string[] CodeModes, string[] ProductNumbers, string[] OrderListIDs, string[] ProductNames)
     {
-        ARAboutSign ss = new ARAboutSign(SignName, CodeModes, ProductNumbers, OrderListIDs, ProductNames);
-        m_dic.Add(SignName, ss);
+        m_dic.Add(SignName, new ARAboutSign(SignName, CodeModes, ProductNumbers, OrderListIDs, ProductNames));
     }
 
     public void OnTrackingFound(string SignName, GameObject ImageTargetObj)
@@ -492,7 +491,7 @@ public class ARGlobleManager : MonoBehaviour
             int count = m_dic[CurSignName].bundlesUnit[Index].fs.Read(mybyte, 0, (int)m_dic[CurSignName].bundlesUnit[Index].fs.Length);
             i -= count;
         }
-        StartLoad(ImageTargetObj.gameObject.name);
+        StartLoad(ImageTargetObj.name);
         m_dic[CurSignName].bundlesUnit[Index].assetBundle = AssetBundle.CreateFromMemoryImmediate(PublicMethod.DecryptNV(mybyte, UnityCallAndroid.getKey()));
        
         EndLoad();

@@ -445,7 +445,7 @@ public class AlbumCard : MonoBehaviour {
 		foreach(string[] item in list){
 			string tmpStr = string.Empty;
 			for(int i=0; i<item.Length; i++){
-				tmpStr += "|"+item[i].ToString();
+				tmpStr += "|"+item[i];
 			}
 			DebugScript.debug(tmpStr);
 			UnityCallAndroid.DownLoadList(item);

@@ -43,7 +43,7 @@ public class FadeTex : MonoBehaviour
 				if (g_CurSearchObject.name.Equals ("SPCount")) {
 						
 						for (int j = 0; j < g_CurSearchObject.transform.childCount; j++) {
-								JudgmentAndGetCurGameObj (g_CurSearchObject.gameObject.transform.GetChild (j).gameObject.name);
+								JudgmentAndGetCurGameObj (g_CurSearchObject.transform.GetChild (j).gameObject.name);
 			
 			
 						}
@@ -76,9 +76,7 @@ public class FadeTex : MonoBehaviour
 		
 		if (splitstrs [0].Equals ("SP")) {
 				
-				GameObject temp = SearchAppointObject (childIndices).gameObject;
-				
-				sp_TexObjs.Add (temp);
+				sp_TexObjs.Add (SearchAppointObject (childIndices));
 				
 		}
 		
@@ -105,7 +103,7 @@ public class FadeTex : MonoBehaviour
 			
 			for (int i = 0; i < nIndex.Length - 1; i++) {
 			
-				curTargetGameObj = curTargetGameObj.gameObject.transform.GetChild (nIndex [i + 1]).gameObject;
+				curTargetGameObj = curTargetGameObj.transform.GetChild (nIndex [i + 1]).gameObject;
 				
 			}
 			

@@ -147,7 +147,7 @@ public class FileManage
 		{
 				try
 				{
-						Directory.Move(@sourcePath,@destPath);
+						Directory.Move(sourcePath,destPath);
 						return true;
 				}
 				catch (Exception e)

@@ -308,7 +308,7 @@ public class GlobleMessage
                 c.isInvitation = Convert.ToInt32(bodyNode.SelectSingleNode("isInvitation").InnerText);
                 if (c.fileContent.Split('|').Length == 3)
                 {
-                    c.CodeMode = c.fileContent.Split('|')[2].ToString();
+                    c.CodeMode = c.fileContent.Split('|')[2];
                 }
                 c.classId = Convert.ToInt32(bodyNode.SelectSingleNode("classId").InnerText);
                 c.sclassId = Convert.ToInt32(bodyNode.SelectSingleNode("sclassId").InnerText);
@@ -401,7 +401,7 @@ public class GlobleMessage
                 c.isInvitation = Convert.ToInt32(bodyNode.SelectSingleNode("isInvitation").InnerText);
                 if (c.fileContent.Split('|').Length == 3)
                 {
-                    c.CodeMode = c.fileContent.Split('|')[2].ToString();
+                    c.CodeMode = c.fileContent.Split('|')[2];
                 }
                 c.classId = Convert.ToInt32(bodyNode.SelectSingleNode("classId").InnerText);
                 c.sclassId = Convert.ToInt32(bodyNode.SelectSingleNode("sclassId").InnerText);

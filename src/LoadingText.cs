@@ -6,8 +6,7 @@ public class LoadingText : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Vector3 _tmp = new Vector3(followTf.localScale.x * 8.8f, -0.15f, 0f);
-		transform.localPosition = _tmp;
+		transform.localPosition = new Vector3(followTf.localScale.x * 8.8f, -0.15f, 0f);
 		string printContent = (followTf.localScale.x * 99f).ToString("f1") + "%";
 		transform.GetComponent<TextMesh>().text = printContent;		//text内容赋值
 	}

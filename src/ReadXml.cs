@@ -261,7 +261,7 @@ public class ReadXml
 					XmlElement xe=(XmlElement)xn1;
 					// GetAttribute gives an empty string when the attribute is missing, so the
 					// list still gets one entry per matching element.
-					strlist.Add(xe.GetAttribute(attribute).ToString());
+					strlist.Add(xe.GetAttribute(attribute));
 				}
 			}
 		}

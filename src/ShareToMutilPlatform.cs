@@ -116,7 +116,7 @@ public class ShareToMutilPlatform : MonoBehaviour
 			if (instance == null) {
 				// The instance is cached once found. While none exists, every access searches the
 				// scene again.
-				instance = ((ShareToMutilPlatform)((object)(Object.FindObjectOfType (typeof(ShareToMutilPlatform)))));
+				instance = (ShareToMutilPlatform)Object.FindObjectOfType (typeof(ShareToMutilPlatform));
 			}
 			if (instance == null) {
 				Debug.LogError ("An instance of" + (typeof(ShareToMutilPlatform)) + 

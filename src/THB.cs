@@ -40,8 +40,7 @@ public class THB : MonoBehaviour,ISignPersonality
     {
         this.productName = productName;
         this.orderListId = orderListId;
-        int hm = gameObject.GetComponentsInChildren<Animation>().Length;
-        allCtrl = new GetModelCompent[hm];
+        allCtrl = new GetModelCompent[gameObject.GetComponentsInChildren<Animation>().Length];
         Init();
       
     }
