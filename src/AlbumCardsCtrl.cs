@@ -22,7 +22,7 @@ public class AlbumCardsCtrl : MonoBehaviour
 	
 	IEnumerator Start () {
 		yield return new WaitForSeconds(0.3f);	       						//确保在暂停返回时deviceCode值不会发生变化
-		GlobleMessage.deviceCode = DeviceInfo.wfmac;
+		GlobleMessage.deviceCode = DeviceInfo.deviceId;
 		SetPaths();															//先建立相册文件放置的文件夹（显示、获取数据 都需要使用路径）
 		CreatPaths();
 		if(isScanBackLoad){													//在扫码处理前需要获取本地的文件信息检验此相册是否相册已存在

@@ -7,7 +7,7 @@ public class DeviceInfo : MonoBehaviour {
 	public static float ScreenRatio;
 	public static bool isWideScreen;
 	
-	public static string wfmac = string.Empty;
+	public static string deviceId = string.Empty;
 	
 	void Awake () {
 		ScreenWidth = Screen.width;
@@ -25,7 +25,7 @@ public class DeviceInfo : MonoBehaviour {
 		}
 
         if (Application.platform == RuntimePlatform.Android) {
-            wfmac = SystemInfo.deviceUniqueIdentifier;
+            deviceId = SystemInfo.deviceUniqueIdentifier;
         }
 	}
 }
